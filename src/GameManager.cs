@@ -1806,12 +1806,10 @@ public class GameManager : MonoBehaviour
 					// On a Sunday or Wednesday by server date there are three cases. A last join
 					// before the tournament date means not joined yet: Play!, status 1. A last
 					// join on that date means joined, so the score counts and the text shows time
-					// to midnight: status 2. Otherwise it waits: status 4. serverTime.Date ==
-					// currTimeTourn compares today's midnight with the whole parsed value, so it
-					// matches only when TournamentDate parses to today at 00:00.
+					// to midnight: status 2. Otherwise it waits: status 4.
 					if (currTime.DayOfWeek == (DayOfWeek)day1 || currTime.DayOfWeek == (DayOfWeek)day2)
 					{
-						if (lastTimeTourn.Date < currTimeTourn.Date && serverTime.Date == currTimeTourn)
+						if (lastTimeTourn.Date < currTimeTourn.Date && serverTime.Date == currTimeTourn.Date)
 						{
 							UIManager.Instance.tournamentImage.color = UIManager.colorWhite;
 							UIManager.Instance.tournamentText.color = UIManager.colorYellow;
@@ -1822,7 +1820,7 @@ public class GameManager : MonoBehaviour
 
 							tournStatus = 1;
 						}
-						else if (lastTimeTourn.Date == currTimeTourn.Date && serverTime.Date == currTimeTourn)
+						else if (lastTimeTourn.Date == currTimeTourn.Date && serverTime.Date == currTimeTourn.Date)
 						{
 							// Time left until the next server midnight; at 21:30 the text reads 2h
 							// 30m.
@@ -2179,8 +2177,8 @@ public class GameManager : MonoBehaviour
 
         if (skillActive2 > 0)
         {
-            // Skills 2 to 4 follow the same pattern, with a 15-second effect and a 240-second
-            // cooldown.
+            // Skills 2 to 4 follow the same pattern with a 240-second cooldown; skills 2 and 4
+            // have a 15-second effect, skill 3 a 2-second one.
             skillActive2 -= tmpTime; //status = active duration
 
             UIManager.Instance.skillFillYellow2.fillAmount = skillActive2 / 15;
@@ -2213,7 +2211,7 @@ public class GameManager : MonoBehaviour
         {
             skillActive3 -= tmpTime; //status = active duration
 
-            UIManager.Instance.skillFillYellow3.fillAmount = skillActive3 / 15;
+            UIManager.Instance.skillFillYellow3.fillAmount = skillActive3 / 2;
             UIManager.Instance.skillTimeText3.text = skillActive3.ToString("f0");
 
             if (skillActive3 <= 0)

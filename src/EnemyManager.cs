@@ -1,0 +1,86 @@
+/*
+ * Spawns each wave's enemies from enemyPrefab under enemiesParent and keeps the live ones in
+ * listCurrEnemies. Enemy removes itself from the list when it dies or leaks, and the last death
+ * of a wave calls GameManager.completedWave, which calls spawnNewWave for the next one. A restart
+ * clears the board and sets needNewWave, which Update answers with a fresh wave.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+public class EnemyManager : MonoBehaviour
+{
+    public static EnemyManager Instance;
+
+    [Header("Enemies")]
+    public GameObject enemyPrefab;
+    public Transform enemiesParent;
+    public List<Enemy> listCurrEnemies = new List<Enemy>();
+    public bool needNewWave;
+    /// <summary>Seconds between two enemies of a wave entering the path.</summary>
+    public float spawnSpacing = 0.5f;
+
+    [Header("Paths")]
+    public List<Transform> listUsePath;
+    public List<Transform> listChallengePath1;
+    public List<Transform> listChallengePath2;
+    public List<Transform> listChallengePath3;
+
+    [Header("Events")]
+    public int orcsInPlay;
+    public int challengeKills;
+    public double challengeEnemyHp;
+    public int challengeMapEnemyCount;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void Start()
+    {
+        spawnNewWave();
+    }
+
+    void Update()
+    {
+        if (needNewWave)
+        {
+            needNewWave = false;
+            spawnNewWave();
+        }
+    }
+
+    /// <summary>
+    /// Five enemies, plus one for every ten waves; every fifth wave ends with a mini boss and
+    /// every tenth with a boss.
+    /// </summary>
+    public void spawnNewWave()
+    {
+        int wave = GameManager.Instance.onWaveNum;
+        int count = 5 + (wave / 10);
+        for (int i = 0; i < count; i++)
+        {
+            Enemy newEnemy = spawnEnemy(i * spawnSpacing);
+            newEnemy.enemyType = Random.Range(1, 4);
+            if (i == count - 1 && wave > 0 && wave % 10 == 0)
+            {
+                newEnemy.isBoss = true;
+            }
+            else if (i == count - 1 && wave > 0 && wave % 5 == 0)
+            {
+                newEnemy.isMiniBoss = true;
+            }
+        }
+    }
+
+    private Enemy spawnEnemy(float _wait)
+    {
+        GameObject newEnemyGo = Instantiate(enemyPrefab);
+        Enemy newEnemy = newEnemyGo.GetComponent<Enemy>();
+        newEnemy.waitToMoveTimer = _wait;
+        newEnemy.onPathNum = 1;
+        listCurrEnemies.Add(newEnemy);
+        newEnemyGo.SetActive(true);
+        return newEnemy;
+    }
+}
