@@ -47,12 +47,11 @@ public class DataManager : MonoBehaviour
         Debug.Log(_onQuit ? "saved on quit" : "saved");
     }
 
-    /// <summary>Returns false when there is no save yet.</summary>
-    public bool loadData()
+    public void loadData()
     {
         if (!File.Exists(savePath))
         {
-            return false;
+            return;
         }
         SaveFile file = new SaveFile();
         JsonUtility.FromJsonOverwrite(File.ReadAllText(savePath), file);
@@ -62,6 +61,5 @@ public class DataManager : MonoBehaviour
         {
             TowerManager.Instance.listTowers[i].loadData(file.towerData[i]);
         }
-        return true;
     }
 }

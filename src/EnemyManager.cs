@@ -36,11 +36,6 @@ public class EnemyManager : MonoBehaviour
         Instance = this;
     }
 
-    void Start()
-    {
-        spawnNewWave();
-    }
-
     void Update()
     {
         if (needNewWave)

@@ -44,15 +44,15 @@ public class GoldDrop : MonoBehaviour
     {
         GameManager gm = GameManager.Instance;
         float gold = 1 + (gm.onWaveNum / 5);
-        float cardMult = 1 + (gm.cardBaseGold1 * 0.05f) + (gm.cardBaseGold2 * 0.1f) + (gm.cardBaseGold3 * 0.15f) + (gm.cardBaseGold4 * 0.2f) + (gm.cardBaseGold5 * 0.25f);
+        float cardMult = 1 + cardBonus(gm.cardBaseGold1, gm.cardBaseGold2, gm.cardBaseGold3, gm.cardBaseGold4, gm.cardBaseGold5);
         if (isMiniBoss || isBoss || isChestMimic || isEpicBoss)
         {
             gold *= isEpicBoss ? 100 : isBoss ? 50 : isChestMimic ? 25 : 10;
-            cardMult += (gm.cardBossGold1 * 0.05f) + (gm.cardBossGold2 * 0.1f) + (gm.cardBossGold3 * 0.15f) + (gm.cardBossGold4 * 0.2f) + (gm.cardBossGold5 * 0.25f);
+            cardMult += cardBonus(gm.cardBossGold1, gm.cardBossGold2, gm.cardBossGold3, gm.cardBossGold4, gm.cardBossGold5);
         }
         if (isOrcHorde)
         {
-            cardMult += (gm.cardHordeGold1 * 0.05f) + (gm.cardHordeGold2 * 0.1f) + (gm.cardHordeGold3 * 0.15f) + (gm.cardHordeGold4 * 0.2f) + (gm.cardHordeGold5 * 0.25f);
+            cardMult += cardBonus(gm.cardHordeGold1, gm.cardHordeGold2, gm.cardHordeGold3, gm.cardHordeGold4, gm.cardHordeGold5);
         }
         gold *= cardMult * (goldLustMark > 1 ? goldLustMark : 1);
         if (gm.iap2xGoldDrop)
@@ -64,5 +64,11 @@ public class GoldDrop : MonoBehaviour
             gold *= 2;
         }
         return (int)gold;
+    }
+
+    /// <summary>Cards of the five rarities add 5, 10, 15, 20 and 25% each, as the offline gold cards do.</summary>
+    private float cardBonus(int _c1, int _c2, int _c3, int _c4, int _c5)
+    {
+        return (_c1 * 0.05f) + (_c2 * 0.1f) + (_c3 * 0.15f) + (_c4 * 0.2f) + (_c5 * 0.25f);
     }
 }
