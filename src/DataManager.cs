@@ -1,7 +1,8 @@
 /*
  * Saves the player's progress as one JSON file in the user's data folder: GameManager's fields,
  * each hero's fields and the tutorial step. loadData reads it back through GameManager.loadData
- * and Tower.loadData when the scene starts; with no file the game starts new at tutorial step 0.
+ * and Tower.loadData when the scene starts; with no file the game starts new at tutorial step 1
+ * and each hero is set up from its own scene values.
  */
 using System.Collections.Generic;
 using System.IO;
@@ -12,7 +13,7 @@ public class DataManager : MonoBehaviour
     public static DataManager Instance;
 
     /// <summary>Tutorial step; 99 and above means the tutorial is done.</summary>
-    public int onTutNum;
+    public int onTutNum = 1;
     public string saveFileName = "save.json";
 
     [System.Serializable]
@@ -49,17 +50,17 @@ public class DataManager : MonoBehaviour
 
     public void loadData()
     {
-        if (!File.Exists(savePath))
-        {
-            return;
-        }
         SaveFile file = new SaveFile();
-        JsonUtility.FromJsonOverwrite(File.ReadAllText(savePath), file);
-        onTutNum = file.onTutNum;
-        GameManager.Instance.loadData(file.gameData);
-        for (int i = 0; i < file.towerData.Count && i < TowerManager.Instance.listTowers.Count; i++)
+        if (File.Exists(savePath))
         {
-            TowerManager.Instance.listTowers[i].loadData(file.towerData[i]);
+            JsonUtility.FromJsonOverwrite(File.ReadAllText(savePath), file);
+            onTutNum = file.onTutNum;
+            GameManager.Instance.loadData(file.gameData);
+        }
+        for (int i = 0; i < TowerManager.Instance.listTowers.Count; i++)
+        {
+            Tower tower = TowerManager.Instance.listTowers[i];
+            tower.loadData(i < file.towerData.Count ? file.towerData[i] : tower.saveData());
         }
     }
 }

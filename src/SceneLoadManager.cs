@@ -1,5 +1,5 @@
 /*
- * Starts the game once every manager has woken: loads the save, logs in, starts the music and
+ * Starts the game once every manager has woken: loads the save, resumes the tutorial, logs in, starts the music and
  * the first wave, then marks the game as loaded so the timers of GameManager, UIManager and the
  * heroes begin to run.
  */
@@ -19,6 +19,10 @@ public class SceneLoadManager : MonoBehaviour
     void Start()
     {
         DataManager.Instance.loadData();
+        if (DataManager.Instance.onTutNum < 99)
+        {
+            UIManager.Instance.doTutorial();
+        }
         LoginManager.Instance.loginToPlayFab();
         MusicManager.Instance.playMusic();
         EnemyManager.Instance.spawnNewWave();
