@@ -4,7 +4,8 @@
  *                             index in the scene, and one argument more than the handler takes
  *                             picks the script (e.g. click TowerBuildCell.clickedBuild 2)
  *   wait N                    runs N game seconds of frames
- *   show Class.field          prints a field (a Text's text, a GameObject's active state)
+ *   show Class.field [index]  prints a field (a Text's text, a GameObject's active state, a list's
+ *                             count) of the index-th script of that class
  *   quit                      runs OnApplicationQuit (the game saves) and exits
  */
 using System;
@@ -60,10 +61,10 @@ public static class Program
 			string[] target = words.Length > 1 ? words[1].Split('.') : new string[0];
 			if (words[0] == "show" && target.Length == 2)
 			{
-				MonoBehaviour mb = Find(target[0], 0);
+				MonoBehaviour mb = Find(target[0], words.Length > 2 ? int.Parse(words[2]) : 0);
 				MemberInfo member = mb.GetType().GetMember(target[1]).First();
 				object value = member is FieldInfo f ? f.GetValue(mb) : ((PropertyInfo)member).GetValue(mb);
-				return value is Text text ? text.text : value is GameObject go ? go.name + (go.activeSelf ? " open" : " closed") : Convert.ToString(value, CultureInfo.InvariantCulture);
+				return value is Text text ? text.text : value is GameObject go ? go.name + (go.activeSelf ? " open" : " closed") : value is System.Collections.ICollection list ? list.Count + " items" : Convert.ToString(value, CultureInfo.InvariantCulture);
 			}
 			if (words[0] == "click" && target.Length == 2)
 			{

@@ -74,6 +74,7 @@ public static class Scene
 			sub.rarity = i + 1;
 			sub.enumSpeed = TowerSubClass.EnumSpeed.Average;
 			sub.enumRange = TowerSubClass.EnumRange.Average;
+			sub.handicap = 1f;
 			sub.baseCritChance = 10;
 			sub.activeCooldownTime = 20;
 			Tower tower = go.GetComponent<Tower>();

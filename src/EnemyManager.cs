@@ -2,7 +2,9 @@
  * Spawns each wave's enemies from enemyPrefab under enemiesParent and keeps the live ones in
  * listCurrEnemies. Enemy removes itself from the list when it dies or leaks, and the last death
  * of a wave calls GameManager.completedWave, which calls spawnNewWave for the next one. A restart
- * clears the board and sets needNewWave, which Update answers with a fresh wave.
+ * clears the board and sets needNewWave, which Update answers with a fresh wave. While an orc
+ * horde is active, or a started challenge map is playing, one more enemy of that kind enters
+ * every eventSpacing seconds of game time.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,6 +20,9 @@ public class EnemyManager : MonoBehaviour
     public bool needNewWave;
     /// <summary>Seconds between two enemies of a wave entering the path.</summary>
     public float spawnSpacing = 0.5f;
+    /// <summary>Seconds between two orcs of a horde or two enemies of a challenge map.</summary>
+    public float eventSpacing = 1f;
+    private float eventTimer;
 
     [Header("Paths")]
     public List<Transform> listUsePath;
@@ -43,6 +48,32 @@ public class EnemyManager : MonoBehaviour
             needNewWave = false;
             spawnNewWave();
         }
+
+        if (UIManager.Instance.gameIsPaused || UIManager.Instance.defeatPanel.activeSelf)
+        {
+            return;
+        }
+        eventTimer -= Time.deltaTime * GameManager.Instance.settings2xSpeed;
+        if (eventTimer > 0)
+        {
+            return;
+        }
+        eventTimer = eventSpacing;
+        if (GameManager.Instance.orcHordeActiveTime > 0)
+        {
+            Enemy orc = spawnEnemy(spawnSpacing);
+            orc.isOrcHorde = true;
+            orc.enemyType = 3;
+            orcsInPlay++;
+        }
+        if (UIManager.Instance.isPlayingChallengeMap && UIManager.Instance.challengeMapReadyToSpawn)
+        {
+            Enemy challenger = spawnEnemy(spawnSpacing);
+            challenger.isChallenge = true;
+            challenger.challengePathNum = Random.Range(0, 3);
+            challenger.enemyType = Random.Range(1, 4);
+            challengeMapEnemyCount++;
+        }
     }
 
     /// <summary>
@@ -55,7 +86,7 @@ public class EnemyManager : MonoBehaviour
         int count = 5 + (wave / 10);
         for (int i = 0; i < count; i++)
         {
-            Enemy newEnemy = spawnEnemy(i * spawnSpacing);
+            Enemy newEnemy = spawnEnemy((i + 1) * spawnSpacing);
             newEnemy.enemyType = Random.Range(1, 4);
             if (i == count - 1 && wave > 0 && wave % 10 == 0)
             {

@@ -2813,6 +2813,22 @@ public class UIManager : MonoBehaviour
 		bossRushPanel.SetActive(true);
 	}
 
+	/// <summary>
+	/// Starts a boss rush from its panel when the button shows Ready!; completedWave then jumps
+	/// to the next multiple of 5 until maxBossRushWave.
+	/// </summary>
+	public void clickedPlayBossRushButton()
+	{
+		if (GameManager.Instance.statHighestWave < 100 || GameManager.Instance.onWaveNum >= GameManager.Instance.maxBossRushWave)
+		{
+			return;
+		}
+
+		bossRushPanel.SetActive(false);
+		bossRushActive = true;
+		updateBossRushButton();
+	}
+
 	public void clickedOpenOrcHordePanel()
 	{
 		if (DataManager.Instance.onTutNum < 99)
