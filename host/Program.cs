@@ -79,6 +79,7 @@ public static class Program
 				}
 				object[] values = method.GetParameters().Select((p, i) => Parse(p.ParameterType, args[i])).ToArray();
 				method.Invoke(mb, values);
+				PlayerLoop.EndOfFrame();
 				PlayerLoop.Frame(step);
 				return "clicked " + words[1];
 			}
@@ -86,7 +87,7 @@ public static class Program
 		}
 		catch (Exception e)
 		{
-			return "error: " + (e is TargetInvocationException ? e.InnerException : e).Message;
+			return "error: " + (e is TargetInvocationException ? e.InnerException : e);
 		}
 	}
 

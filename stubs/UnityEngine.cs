@@ -292,6 +292,12 @@ namespace UnityEngine
                 invokes.Remove(inv);
                 if (!inv.target.destroyed) inv.target.Call(inv.method);
             }
+            EndOfFrame();
+        }
+
+        /// <summary>Destroys what is due, as the end of the frame a click was handled in does.</summary>
+        public static void EndOfFrame()
+        {
             foreach (var d in destroyQueue.Where(i => i.at <= Time.time).ToList())
             {
                 destroyQueue.Remove(d);

@@ -16,6 +16,20 @@ public static class Game
 		PlayerLoop.Frame(Program.step);
 	}
 
+	/// <summary>The new player's clicks that build the first hero on spot 1 and end the tutorial.</summary>
+	public static readonly string[] firstHero =
+	{
+		"click UIManager.openMainMenu",
+		"click TowerInfoMenu.clickExitButton",
+		"click TowerManager.clickedTowerPlacement 1",
+		"click TowerBuildCell.clickedBuild 0",
+		"click UIManager.tutContinueButton",
+		"click UIManager.tutContinueButton",
+		"click UIManager.tutContinueButton",
+		"click UIManager.tutContinueButton",
+		"click UIManager.tutContinueButton",
+	};
+
 	public static string Run(params string[] lines)
 	{
 		string answer = "";

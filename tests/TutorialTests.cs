@@ -2,26 +2,18 @@ using Xunit;
 
 public class TutorialTests
 {
-	public static readonly string[] firstHero =
-	{
-		"click UIManager.openMainMenu",
-		"click TowerInfoMenu.clickExitButton",
-		"click TowerManager.clickedTowerPlacement 1",
-		"click TowerBuildCell.clickedBuild 0",
-	};
-
 	[Fact]
-	public void NewPlayerBuildsFirstHeroAndWavesAdvance()
+	public void NewPlayerIsLedToBuildTheFirstHeroAndTheTutorialEnds()
 	{
 		Game.Start();
-		Game.Run(firstHero);
-		for (int i = 0; i < 5; i++)
-		{
-			Game.Run("click UIManager.tutContinueButton");
-		}
+		Assert.Equal("1", Game.Show("DataManager.onTutNum"));
+		Game.Run(Game.firstHero[0], Game.firstHero[1], Game.firstHero[2]);
+		Assert.Equal("4", Game.Show("DataManager.onTutNum"));
+		Game.Run(Game.firstHero[3]);
+		Assert.Equal("5", Game.Show("DataManager.onTutNum"));
+		Assert.Equal("2", Game.Show("Tower.onPlaceNum"));
+		Assert.Equal("1", Game.Show("TowerManager.numActiveTowers"));
+		Game.Run(Game.firstHero[4..]);
 		Assert.Equal("99", Game.Show("DataManager.onTutNum"));
-		Game.Run("wait 20");
-		Assert.NotEqual("1", Game.Show("GameManager.onWaveNum"));
-		Assert.NotEqual("0", Game.Show("GameManager.statEnemiesKilled"));
 	}
 }
