@@ -95,6 +95,8 @@ namespace UnityEngine
         public Component AddComponent(Type t)
         {
             var c = (Component)Activator.CreateInstance(t);
+            // The serializer gives a script's public strings "" rather than null.
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType == typeof(string) && !f.IsNotSerialized && f.GetValue(c) == null)) f.SetValue(c, "");
             Attach(c);
             if (activeInHierarchy) Wake(c);
             return c;
