@@ -2,9 +2,10 @@
  * Stand-in for the PlayFab client SDK (PlayFab, PlayFab.ClientModels). No game server can be had
  * here, so this keeps the title on this machine: a login gives each device id its own player id;
  * the statistics each player sends are kept in memory per statistic name and ranked highest
- * first for the leaderboard calls (0-based Position); GetTime answers the machine's UTC time;
- * GetTitleData reads the key/value pairs of the JSON file at PlayFabSettings.TitleDataFile. When
- * that file is missing the server counts as unreachable and every call fails.
+ * first for the leaderboard calls (0-based Position; a board nobody has sent to is empty);
+ * GetTime answers the machine's UTC time; GetTitleData reads the key/value pairs of the JSON file
+ * at PlayFabSettings.TitleDataFile. When that file is missing the server counts as unreachable
+ * and every call fails.
  */
 using System;
 using System.Collections.Generic;
@@ -73,11 +74,8 @@ namespace PlayFab
         static List<PlayerLeaderboardEntry> Ranked(string statisticName, Action<PlayFabError> errorCallback)
         {
             if (Fails(errorCallback)) return null;
-            if (!statistics.TryGetValue(statisticName, out var board))
-            {
-                errorCallback?.Invoke(new PlayFabError { ErrorMessage = "Statistic not found: " + statisticName });
-                return null;
-            }
+            // A board that no player has sent a value to yet is empty.
+            if (!statistics.TryGetValue(statisticName, out var board)) board = new List<PlayerLeaderboardEntry>();
             return board.OrderByDescending(e => e.StatValue)
                 .Select((e, i) => new PlayerLeaderboardEntry { PlayFabId = e.PlayFabId, StatValue = e.StatValue, Position = i }).ToList();
         }
