@@ -1,7 +1,7 @@
 /*
  * Logs the device in to PlayFab. On success playFabID and isConnectedPlayfab are set, so the
  * server-time, leaderboard and tournament code of GameManager runs; on failure both stay unset
- * and GameManager keeps retrying through loginToPlayFab.
+ * and GameManager.notConnectedUiAdjustments marks those features unavailable.
  */
 using System;
 using UnityEngine;
@@ -33,6 +33,7 @@ public class LoginManager : MonoBehaviour
         {
             isConnectedPlayfab = false;
             Debug.Log("playfab login failed: " + error.ErrorMessage);
+            GameManager.Instance.notConnectedUiAdjustments();
         });
     }
 }

@@ -8,11 +8,15 @@ using Xunit;
 /// <summary>Starts the game as the start program does, with its save in a fresh folder.</summary>
 public static class Game
 {
-	public static void Start(string saveFolder = null)
+	public static void Start(string saveFolder = null, bool serverDown = false)
 	{
 		Application.persistentDataPath = saveFolder ?? Directory.CreateTempSubdirectory("td").FullName;
 		UnityEngine.Random.source = new System.Random(1);
 		Scene.Build();
+		if (serverDown)
+		{
+			PlayFab.PlayFabSettings.TitleDataFile = Path.Combine(Application.persistentDataPath, "unreachable");
+		}
 		PlayerLoop.Frame(Program.step);
 	}
 
