@@ -50,3 +50,10 @@ public static class Game
 		return Program.Run("show " + field + " " + index);
 	}
 }
+
+/// <summary>The managers a test reads, as the scene's scripts reach them.</summary>
+public abstract class GameTest
+{
+	protected static GameManager game { get { return GameManager.Instance; } }
+	protected static UIManager ui { get { return UIManager.Instance; } }
+}

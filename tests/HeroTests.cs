@@ -1,9 +1,7 @@
 using Xunit;
 
-public class HeroTests
+public class HeroTests : GameTest
 {
-	static GameManager game { get { return GameManager.Instance; } }
-
 	[Fact]
 	public void ResearchAndCardsRaiseCritRangeAndCooldownByTheirRules()
 	{

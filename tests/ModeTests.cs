@@ -1,10 +1,7 @@
 using Xunit;
 
-public class ModeTests
+public class ModeTests : GameTest
 {
-	static GameManager game { get { return GameManager.Instance; } }
-	static UIManager ui { get { return UIManager.Instance; } }
-
 	[Fact]
 	public void ChallengeMapPlaysOncePerDayAndPaysOrbsForKills()
 	{

@@ -1,8 +1,7 @@
 using Xunit;
 
-public class ResearchTests
+public class ResearchTests : GameTest
 {
-	static GameManager game { get { return GameManager.Instance; } }
 	static ResearchPanel panel { get { return (ResearchPanel)Program.Find("ResearchPanel", 0); } }
 
 	[Fact]

@@ -1,11 +1,8 @@
 using System;
 using Xunit;
 
-public class RewardTests
+public class RewardTests : GameTest
 {
-	static GameManager game { get { return GameManager.Instance; } }
-	static UIManager ui { get { return UIManager.Instance; } }
-
 	[Fact]
 	public void TimeAwayPaysOfflineGoldOnceCollected()
 	{

@@ -1,10 +1,7 @@
 using Xunit;
 
-public class RuleTests
+public class RuleTests : GameTest
 {
-	static GameManager game { get { return GameManager.Instance; } }
-	static UIManager ui { get { return UIManager.Instance; } }
-
 	[Fact]
 	public void DuringTheTutorialModesAndHeroInfoStayShut()
 	{

@@ -4,11 +4,8 @@ using PlayFab.ClientModels;
 using UnityEngine;
 using Xunit;
 
-public class ServerAndSaveTests
+public class ServerAndSaveTests : GameTest
 {
-	static GameManager game { get { return GameManager.Instance; } }
-	static UIManager ui { get { return UIManager.Instance; } }
-
 	[Fact]
 	public void QuitSavesAndTheNextStartLoadsProgressAndHeroes()
 	{

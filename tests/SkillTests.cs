@@ -2,9 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class SkillTests
+public class SkillTests : GameTest
 {
-	static GameManager game { get { return GameManager.Instance; } }
 	static System.Collections.Generic.List<Enemy> enemies { get { return EnemyManager.Instance.listCurrEnemies; } }
 
 	static Enemy[] EnemiesInArea()

@@ -6,10 +6,8 @@ using PlayFab.ClientModels;
 using UnityEngine;
 using Xunit;
 
-public class TournamentTests
+public class TournamentTests : GameTest
 {
-	static GameManager game { get { return GameManager.Instance; } }
-	static UIManager ui { get { return UIManager.Instance; } }
 	static TournamentPanel panel { get { return (TournamentPanel)Program.Find("TournamentPanel", 0); } }
 
 	[Fact]

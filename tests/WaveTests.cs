@@ -1,11 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-public class WaveTests
+public class WaveTests : GameTest
 {
-	static GameManager game { get { return GameManager.Instance; } }
-	static UIManager ui { get { return UIManager.Instance; } }
-
 	[Fact]
 	public void HeroKillsTheWaveForGoldAndTheNextWaveComes()
 	{
