@@ -87,7 +87,7 @@ public static class Program
 		}
 		catch (Exception e)
 		{
-			return "error: " + (e is TargetInvocationException ? e.InnerException : e);
+			return "error: " + (e is TargetInvocationException ? e.InnerException : e).Message;
 		}
 	}
 
