@@ -20,7 +20,7 @@ public static class Game
 		PlayerLoop.Frame(Program.step);
 	}
 
-	/// <summary>The new player's clicks that build the first hero on spot 1 and end the tutorial.</summary>
+	/// <summary>The new player's clicks that build the first hero on the second spot (placeNum 2) and end the tutorial.</summary>
 	public static readonly string[] firstHero =
 	{
 		"click UIManager.openMainMenu",
