@@ -1,14 +1,19 @@
 /*
  * The start: builds the scene, runs the frame loop and reads one command a line from stdin.
  *   click Class.method args   runs a public handler; an argument for a script parameter is its
- *                             index in the scene, and one argument more than the handler takes
- *                             picks the script (e.g. click TowerBuildCell.clickedBuild 2)
+ *                             index in the scene, one for a GameObject names a field of the
+ *                             clicked script (field.i for an element of a list field), and one
+ *                             argument more than the handler takes picks the script (e.g. click
+ *                             TowerBuildCell.clickedBuild 2). As in Unity, a script whose object
+ *                             is closed, or a click whose Button is off or hidden, runs nothing.
  *   wait N                    runs N game seconds of frames
  *   show Class.field [index]  prints a field (a Text's text, a GameObject's active state, a list's
- *                             count) of the index-th script of that class
+ *                             count, an AudioSource's state and what it played) of the index-th
+ *                             script of that class
  *   quit                      runs OnApplicationQuit (the game saves) and exits
  */
 using System;
+using System.Collections;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -64,7 +69,9 @@ public static class Program
 				MonoBehaviour mb = Find(target[0], words.Length > 2 ? int.Parse(words[2]) : 0);
 				MemberInfo member = mb.GetType().GetMember(target[1]).First();
 				object value = member is FieldInfo f ? f.GetValue(mb) : ((PropertyInfo)member).GetValue(mb);
-				return value is Text text ? text.text : value is GameObject go ? go.name + (go.activeSelf ? " open" : " closed") : value is System.Collections.ICollection list ? list.Count + " items" : Convert.ToString(value, CultureInfo.InvariantCulture);
+				return value is Text text ? text.text : value is GameObject go ? go.name + (go.activeSelf ? " open" : " closed") : value is ICollection list ? list.Count + " items"
+					: value is AudioSource audio ? (audio.enabled ? "on, " : "off, ") + audio.played.Count + " played" + (audio.played.Count > 0 ? ", last " + audio.played[^1]?.name : "")
+					: Convert.ToString(value, CultureInfo.InvariantCulture);
 			}
 			if (words[0] == "click" && target.Length == 2)
 			{
@@ -77,7 +84,15 @@ public static class Program
 					mb = Find(target[0], int.Parse(args[0]));
 					args = args.Skip(1).ToArray();
 				}
-				object[] values = method.GetParameters().Select((p, i) => Parse(p.ParameterType, args[i])).ToArray();
+				if (!mb.gameObject.activeInHierarchy)
+				{
+					return "panel closed: " + mb.name;
+				}
+				if (Scene.buttons.TryGetValue(string.Join(" ", words.Skip(1)), out Button button) && !(button.enabled && button.gameObject.activeInHierarchy))
+				{
+					return (button.enabled ? "button hidden: " : "button disabled: ") + button.name;
+				}
+				object[] values = method.GetParameters().Select((p, i) => Parse(p.ParameterType, args[i], mb)).ToArray();
 				method.Invoke(mb, values);
 				PlayerLoop.EndOfFrame();
 				PlayerLoop.Frame(step);
@@ -91,13 +106,25 @@ public static class Program
 		}
 	}
 
-	static object Parse(Type type, string arg)
+	static object Parse(Type type, string arg, MonoBehaviour clicked)
 	{
 		if (typeof(MonoBehaviour).IsAssignableFrom(type))
 		{
 			return Find(type.Name, int.Parse(arg));
 		}
+		if (type == typeof(GameObject))
+		{
+			string[] parts = arg.Split('.');
+			object value = Field(clicked, parts[0]);
+			return parts.Length > 1 ? ((IList)value)[int.Parse(parts[1])] : value;
+		}
 		return Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>The value of a script's public field, by name.</summary>
+	public static object Field(object owner, string name)
+	{
+		return (owner.GetType().GetField(name) ?? throw new ArgumentException("no field " + name + " in " + owner.GetType().Name)).GetValue(owner);
 	}
 
 	/// <summary>The index-th script of that class in the scene, in the order the scene was built.</summary>

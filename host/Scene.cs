@@ -2,8 +2,10 @@
  * The engine's part of the start: builds the game's scene in code, as the editor scene would hold
  * it. One object per manager, the build spots of every map, the heroes, the build and view cells,
  * the enemy path and prefab; every other reference a script declares gets a blank placeholder
- * (inactive, parented under its owner), and lists of them get a small pool. Art is blank and the
- * values a scene would set are plain small numbers. Load then wakes the scene.
+ * (inactive, parented under its owner; a panel that holds a script hangs on its own, as on the
+ * canvas), and lists of them get a small pool. UI placeholders carry a RectTransform. Art is blank
+ * and the values a scene would set are plain small numbers. Each Button the scripts turn off is
+ * paired with the click it stands for. Load then wakes the scene.
  */
 using System;
 using System.Collections;
@@ -13,6 +15,7 @@ using System.Linq;
 using System.Reflection;
 using PlayFab;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scene
 {
@@ -25,7 +28,10 @@ public static class Scene
 		{ "tournPanel", typeof(TournamentPanel) },
 		{ "infoTowerMenu", typeof(TowerInfoMenu) },
 		{ "newUnlockedLoadingMenu", typeof(TowerLoadingNewPanel) },
+		{ "claimPanel", typeof(TournRewardsPanel) },
 	};
+	/// <summary>The Button a click goes through, by the click's words after "click".</summary>
+	public static readonly Dictionary<string, Button> buttons = new Dictionary<string, Button>();
 
 	public static void Build()
 	{
@@ -51,6 +57,7 @@ public static class Scene
 		enemies.listChallengePath1 = Path3(20f);
 		enemies.listChallengePath2 = Path3(22f);
 		enemies.listChallengePath3 = Path3(24f);
+		enemies.epicBossWaitHours = 4f;
 		towers.listPlacementsDungeon = Spots(0f);
 		towers.listPlacementsIslands = Spots(0f);
 		towers.listPlacementsTemple = Spots(0f);
@@ -108,6 +115,22 @@ public static class Scene
 				Fill(mb, 0);
 			}
 		}
+		ui.mainMenuTitles = ui.mainMenuButtons.Select(b => b.name).ToList();
+		ResearchPanel research = ui.researchPanel.GetComponent<ResearchPanel>();
+		buttons.Clear();
+		for (int i = 1; i <= 6; i++)
+		{
+			buttons["ResearchPanel.clickedResearchUpgrade " + i] = (Button)Program.Field(research, "resButton" + i);
+		}
+		for (int i = 1; i <= 5; i++)
+		{
+			buttons["ResearchPanel.clickedSkillUpgrade " + i] = (Button)Program.Field(research, "skillButton" + i);
+			buttons["UIManager.useSkill" + i] = (Button)Program.Field(ui, "skillButton" + i);
+		}
+		buttons["TournamentPanel.clickedClaimButton"] = ui.tournPanel.GetComponent<TournamentPanel>().claimButton;
+		buttons["UIManager.clickedPlayChallengeMap"] = ui.challengeMapPlayButton;
+		buttons["UIManager.clickedPlayOrcHordeButton"] = ui.orcHordePlayButton;
+		buttons["UIManager.buttonDefeatContinue"] = ui.defeatPanel.GetComponent<DefeatPanel>().defeatContinueButton;
 		Make<SceneLoadManager>();
 		PlayerLoop.Load();
 	}
@@ -179,7 +202,9 @@ public static class Scene
 			}
 			else if (Fillable(t))
 			{
-				f.SetValue(owner, Placeholder(t, f.Name, owner, depth, false));
+				// A reference to a panel's script is the panel that holds it.
+				Component panel = panelScripts.ContainsValue(t) ? PlayerLoop.Objects.Select(g => g.GetComponent(t)).FirstOrDefault(c => c != null) : null;
+				f.SetValue(owner, panel ?? Placeholder(t, f.Name, owner, depth, false));
 			}
 		}
 	}
@@ -198,8 +223,9 @@ public static class Scene
 			asset.name = name;
 			return asset;
 		}
-		List<Type> types = new List<Type>();
-		if (t == typeof(GameObject) && panelScripts.ContainsKey(name))
+		List<Type> types = new List<Type> { typeof(RectTransform) };
+		bool panel = t == typeof(GameObject) && panelScripts.ContainsKey(name);
+		if (panel)
 		{
 			types.Add(panelScripts[name]);
 		}
@@ -208,7 +234,10 @@ public static class Scene
 			types.Add(t);
 		}
 		GameObject go = new GameObject(name, types.ToArray());
-		go.transform.SetParent(owner.transform, false);
+		if (!panel)
+		{
+			go.transform.SetParent(owner.transform, false);
+		}
 		if (t == typeof(GameObject) || typeof(MonoBehaviour).IsAssignableFrom(t) || pooled)
 		{
 			go.SetActive(false);

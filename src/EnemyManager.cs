@@ -4,7 +4,8 @@
  * of a wave calls GameManager.completedWave, which calls spawnNewWave for the next one. A restart
  * clears the board and sets needNewWave, which Update answers with a fresh wave. While an orc
  * horde is active, or a started challenge map is playing, one more enemy of that kind enters
- * every eventSpacing seconds of game time.
+ * every eventSpacing seconds of game time. One enemy of every wave numbered 3, 13, 23, ... is a
+ * chest mimic, and the epic boss panel's Play button sends the epic boss down the path.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -35,6 +36,8 @@ public class EnemyManager : MonoBehaviour
     public int challengeKills;
     public double challengeEnemyHp;
     public int challengeMapEnemyCount;
+    /// <summary>Hours from one epic boss fight until the next can be played.</summary>
+    public float epicBossWaitHours;
 
     void Awake()
     {
@@ -78,7 +81,7 @@ public class EnemyManager : MonoBehaviour
 
     /// <summary>
     /// Five enemies, plus one for every ten waves; every fifth wave ends with a mini boss and
-    /// every tenth with a boss.
+    /// every tenth with a boss; waves 3, 13, 23, ... begin with a chest mimic.
     /// </summary>
     public void spawnNewWave()
     {
@@ -96,7 +99,27 @@ public class EnemyManager : MonoBehaviour
             {
                 newEnemy.isMiniBoss = true;
             }
+            else if (i == 0 && wave % 10 == 3)
+            {
+                newEnemy.isChestMimic = true;
+            }
         }
+    }
+
+    /// <summary>
+    /// The epic boss panel's Play button: playable from a highest wave of 25 once
+    /// epicBossNextTime has passed, the same test GameManager.checkTimes shows "Play!" for.
+    /// </summary>
+    public void clickedPlayEpicBoss()
+    {
+        if (GameManager.Instance.statHighestWave < 25 || System.Convert.ToDateTime(GameManager.Instance.epicBossNextTime) > GameManager.Instance.currTime)
+        {
+            return;
+        }
+        UIManager.Instance.epicBossPanel.SetActive(false);
+        UIManager.Instance.epicBossIncomingPanel.SetActive(true);
+        spawnEnemy(spawnSpacing).isEpicBoss = true;
+        GameManager.Instance.epicBossNextTime = GameManager.Instance.currTime.AddHours(epicBossWaitHours).ToString();
     }
 
     private Enemy spawnEnemy(float _wait)

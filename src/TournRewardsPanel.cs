@@ -1,7 +1,10 @@
 /*
  * The claim panel of a finished tournament: TournamentPanel sets the bracket, the place and the
- * card counts before opening it, and OnEnable shows them.
+ * card counts before opening it, and OnEnable shows them. Collecting draws a hero of the card's
+ * rarity for each card: a locked hero is unlocked, a known one gains tier experience. The last
+ * card drawn is revealed through TowerManager.newUnlockedLoadingMenu.
  */
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,5 +25,45 @@ public class TournRewardsPanel : MonoBehaviour
     {
         placeText.text = "Bracket " + bracketNum + ", place " + placeNum.ToString("n0");
         rewardsText.text = commonNum + " common, " + uncommonNum + " uncommon, " + rareNum + " rare, " + ultraNum + " ultra, " + legendaryNum + " legendary";
+    }
+
+    /// <summary>The panel's collect button: pays the cards, marks the reward claimed and saves.</summary>
+    public void clickedCollect()
+    {
+        int[] cards = { commonNum, uncommonNum, rareNum, ultraNum, legendaryNum };
+        List<Tower>[] heroes = { TowerManager.Instance.commonTowers, TowerManager.Instance.uncommonTowers, TowerManager.Instance.rareTowers, TowerManager.Instance.ultrarareTowers, TowerManager.Instance.legendaryTowers };
+        TowerLoadingNewPanel reveal = TowerManager.Instance.newUnlockedLoadingMenu.GetComponent<TowerLoadingNewPanel>();
+        GameManager game = GameManager.Instance;
+        for (int r = 1; r <= cards.Length; r++)
+        {
+            for (int i = 0; i < cards[r - 1]; i++)
+            {
+                Tower hero = heroes[r - 1][Random.Range(0, heroes[r - 1].Count)];
+                reveal.thisTower = hero;
+                reveal.useListNum = r;
+                reveal.alreadyUnlocked = hero.isUnlocked;
+                reveal.gotTier = false;
+                if (!hero.isUnlocked)
+                {
+                    hero.isUnlocked = true;
+                    continue;
+                }
+                // The same experience TowerLoadingNewPanel shows for a repeat card.
+                hero.currTierAmt += 5 + game.auraLvl10 + game.cardTierExp1 + game.cardTierExp2 + game.cardTierExp3 + game.cardTierExp4 + game.cardTierExp5;
+                if (hero.currTierAmt >= hero.nextTierAmt)
+                {
+                    int step = hero.nextTierAmt - hero.lastTierAmt;
+                    hero.tierLevel++;
+                    hero.lastTierAmt = hero.nextTierAmt;
+                    hero.nextTierAmt += step;
+                    reveal.gotTier = true;
+                }
+            }
+        }
+
+        reveal.gameObject.SetActive(true);
+        game.tournClaimedReward = true;
+        gameObject.SetActive(false);
+        DataManager.Instance.saveData(false);
     }
 }

@@ -24,6 +24,8 @@ public static class Game
 	public static readonly string[] firstHero =
 	{
 		"click UIManager.openMainMenu",
+		"click UIManager.clickedHeroPanelButton 1",
+		"click TowerViewCell.clickedCell 0",
 		"click TowerInfoMenu.clickExitButton",
 		"click TowerManager.clickedTowerPlacement 1",
 		"click TowerBuildCell.clickedBuild 0",
@@ -34,13 +36,14 @@ public static class Game
 		"click UIManager.tutContinueButton",
 	};
 
+	/// <summary>Runs the lines as typed; each must be carried out, not refused.</summary>
 	public static string Run(params string[] lines)
 	{
 		string answer = "";
 		foreach (string line in lines)
 		{
 			answer = Program.Run(line);
-			Assert.DoesNotContain("error", answer);
+			Assert.DoesNotMatch("^(error|panel closed|button)", answer);
 		}
 		return answer;
 	}

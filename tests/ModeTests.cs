@@ -80,4 +80,26 @@ public class ModeTests : GameTest
 		game.completedWave();
 		Assert.False(ui.artifactButton.activeSelf);
 	}
+
+	[Fact]
+	public void EpicBossFightsFromWaveTwentyFiveAndCarriesItsHpToTheNextFight()
+	{
+		Game.Start();
+		Game.Run(Game.firstHero);
+		Game.Run("click UIManager.clickedOpenButton epicBossPanel", "click EnemyManager.clickedPlayEpicBoss");
+		Assert.True(ui.epicBossPanel.activeSelf);
+		game.statHighestWave = 25;
+		game.epicBossHp = 1000;
+		game.checkTimes();
+		Assert.Equal("Play!", ui.epicBossText.text);
+		Game.Run("click EnemyManager.clickedPlayEpicBoss");
+		Enemy boss = EnemyManager.Instance.listCurrEnemies.Find(e => e.isEpicBoss);
+		Assert.False(ui.epicBossPanel.activeSelf);
+		Assert.True(ui.epicBossIncomingPanel.activeSelf);
+		Game.Run("wait 40");
+		Assert.True(boss == null);
+		Assert.InRange(game.epicBossHp, 1, 999);
+		game.checkTimes();
+		Assert.Equal("3h 59m", ui.epicBossText.text);
+	}
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class RewardTests : GameTest
@@ -44,6 +46,15 @@ public class RewardTests : GameTest
 		Game.Run("click UIManager.clickedCollectVideoAdButton");
 		Assert.Equal(ui.videoAdRewardAmt, game.resGems);
 		Assert.False(ui.videoAdPanel.activeSelf);
+		// The 2x damage, 2x gold and 2x speed icons stack downward as each is collected.
+		foreach (int reward in new[] { 0, 1, 5 })
+		{
+			Game.Run("click UIManager.clickedVideoAdButton");
+			ui.videoAdRewardNum = reward;
+			Game.Run("click UIManager.clickedWatchAdButton", "click UIManager.clickedCollectVideoAdButton");
+		}
+		Assert.Equal(new[] { -120f, -200f, -280f }, new[] { ui.videoAdDmgIcon, ui.videoAdGoldIcon, ui.videoAdSpeedIcon }.Select(i => i.GetComponent<RectTransform>().anchoredPosition.y));
+		Assert.Equal(2f, game.settings2xSpeed);
 	}
 
 	[Fact]

@@ -8,7 +8,7 @@ public class RuleTests : GameTest
 		Game.Start();
 		game.tournStatus = 1;
 		Game.Run("click UIManager.clickedTournButton", "click UIManager.clickedOpenOrcHordePanel", "click UIManager.clickedOpenChallengeMapPanel",
-			"click UIManager.clickedOpenBossRushPanel", "click TowerBuildCell.clickedCell 0");
+			"click UIManager.clickedOpenBossRushPanel", "click TowerManager.clickedTowerPlacement 0", "click TowerBuildCell.clickedCell 0");
 		Assert.False(ui.tournPanel.activeSelf);
 		Assert.False(ui.orcHordePanel.activeSelf);
 		Assert.False(ui.challengeMapPanel.activeSelf);
@@ -21,10 +21,25 @@ public class RuleTests : GameTest
 	{
 		Game.Start();
 		Game.Run(Game.firstHero);
-		Game.Run("click TowerBuildCell.clickedCell 3", "click TowerViewCell.clickedCell 3");
+		Game.Run("click TowerManager.clickedTowerPlacement 0", "click TowerBuildCell.clickedCell 3", "click UIManager.openMainMenu", "click TowerViewCell.clickedCell 3");
 		Assert.False(TowerManager.Instance.infoTowerMenu.activeSelf);
 		Game.Run("click TowerViewCell.clickedCell 0");
 		Assert.True(TowerManager.Instance.infoTowerMenu.activeSelf);
+	}
+
+	[Fact]
+	public void MainMenuHeaderTabsShowTheirOwnPanelAndTitle()
+	{
+		Game.Start();
+		Game.Run(Game.firstHero);
+		Game.Run("click UIManager.openMainMenu", "click UIManager.clickedMenuHeaderButton mainMenuButtons.2");
+		Assert.True(ui.mainMenuPanels[2].activeSelf);
+		Assert.Equal(ui.mainMenuTitles[2], ui.mainMenuTitle.text);
+		Game.Run("click UIManager.clickedIapAdStoreButton");
+		Assert.True(ui.mainMenuPanels[4].activeSelf);
+		Assert.False(ui.mainMenuPanels[2].activeSelf);
+		Game.Run("click UIManager.clickedExitButton mainMenu");
+		Assert.False(ui.mainMenu.activeSelf);
 	}
 
 	[Theory]

@@ -10,15 +10,15 @@ public class TournamentTests : GameTest
 {
 	static TournamentPanel panel { get { return (TournamentPanel)Program.Find("TournamentPanel", 0); } }
 
-	[Fact]
-	public void JoinedPlayerIsRankedInTheBracketAndClaimsThePlaceReward()
+	/// <summary>Joins today's tournament beside a rival and opens its rankings; true on a tournament day.</summary>
+	static bool JoinBesideARival()
 	{
 		Game.Start();
 		Game.Run(Game.firstHero);
 		PlayFabSettings.TitleDataFile = Path.Combine(Application.persistentDataPath, "titledata.json");
 		File.WriteAllText(PlayFabSettings.TitleDataFile, "{ \"TournamentDate\": \"" + DateTime.UtcNow.ToString("yyyy-MM-dd") + "\", \"TournamentType\": \"2\" }");
 		string rival = null;
-		PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = "rival " + Guid.NewGuid(), CreateAccount = true }, r => rival = r.PlayFabId, e => { });
+		PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = "rival", CreateAccount = true }, r => rival = r.PlayFabId, e => { });
 		PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest { Statistics = new List<StatisticUpdate> { new StatisticUpdate { StatisticName = "Tourn B9", Value = 1000 } } }, r => { }, e => { });
 		LoginManager.Instance.loginToPlayFab();
 		Game.Run("wait 31");
@@ -32,13 +32,48 @@ public class TournamentTests : GameTest
 		Assert.Equal(tournamentDay ? 2 : 3, game.tournStatus);
 		Game.Run("wait 31", "click UIManager.clickedTournButton", "wait 0.1");
 		Assert.Equal(rival, panel.listCells[0].nameText.text);
+		return tournamentDay;
+	}
+
+	[Fact]
+	public void JoinedPlayerIsRankedInTheBracketAndClaimsThePlaceRewardOnceItEnds()
+	{
+		if (JoinBesideARival())
+		{
+			Assert.StartsWith("button hidden", Program.Run("click TournamentPanel.clickedClaimButton"));
+			return;
+		}
 		Assert.Equal("1,000", panel.listCells[0].scoreText.text);
 		Assert.Equal(LoginManager.Instance.playFabID, panel.listCells[1].nameText.text);
 		Assert.Equal("2", panel.listCells[1].placeText.text);
 		Game.Run("click TournamentPanel.clickedClaimButton");
 		Assert.True(panel.claimPanel.activeSelf);
-		Assert.Equal(2, panel.tournRewardsPanel.placeNum);
-		Assert.Equal(9, panel.tournRewardsPanel.bracketNum);
+		Assert.Equal("Bracket 9, place 2", panel.tournRewardsPanel.placeText.text);
 		Assert.False(game.tournActive);
+	}
+
+	[Fact]
+	public void CollectedCardsUnlockOrRaiseHeroesAndTheRewardIsClaimedOnce()
+	{
+		if (JoinBesideARival())
+		{
+			return;
+		}
+		// Second place in bracket 9 pays 10 common, 4 uncommon and 1 rare card.
+		Tower common = TowerManager.Instance.commonTowers[0];
+		Tower rare = TowerManager.Instance.rareTowers[0];
+		rare.isUnlocked = false;
+		Game.Run("click TournamentPanel.clickedClaimButton", "click TournRewardsPanel.clickedCollect");
+		Assert.Equal(new[] { 50, 6, 50, 60 }, new[] { common.currTierAmt, common.tierLevel, common.lastTierAmt, common.nextTierAmt });
+		Assert.True(rare.isUnlocked);
+		Assert.Equal(0, rare.currTierAmt);
+		TowerLoadingNewPanel reveal = TowerManager.Instance.newUnlockedLoadingMenu.GetComponent<TowerLoadingNewPanel>();
+		Assert.True(reveal.gameObject.activeSelf);
+		Assert.Same(rare, reveal.thisTower);
+		Assert.Equal(3, reveal.useListNum);
+		Assert.False(reveal.alreadyUnlocked);
+		Assert.False(panel.claimPanel.activeSelf);
+		game.checkTimes();
+		Assert.Equal(4, game.tournStatus);
 	}
 }

@@ -21,10 +21,12 @@ public class WaveTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(5, 5, false, true)]
-	[InlineData(20, 7, true, false)]
-	[InlineData(21, 7, false, false)]
-	public void WaveSizeGrowsEveryTenWavesAndEndsWithItsBoss(int wave, int count, bool boss, bool miniBoss)
+	[InlineData(3, 5, false, false, true)]
+	[InlineData(5, 5, false, true, false)]
+	[InlineData(13, 6, false, false, true)]
+	[InlineData(20, 7, true, false, false)]
+	[InlineData(21, 7, false, false, false)]
+	public void WaveSizeGrowsEveryTenWavesAndEndsWithItsBoss(int wave, int count, bool boss, bool miniBoss, bool chestMimic)
 	{
 		Game.Start();
 		EnemyManager.Instance.listCurrEnemies.Clear();
@@ -34,6 +36,7 @@ public class WaveTests : GameTest
 		Enemy last = EnemyManager.Instance.listCurrEnemies[count - 1];
 		Assert.Equal(boss, last.isBoss);
 		Assert.Equal(miniBoss, last.isMiniBoss);
+		Assert.Equal(chestMimic, EnemyManager.Instance.listCurrEnemies.Exists(e => e.isChestMimic));
 	}
 
 	[Fact]
