@@ -5,7 +5,8 @@
  * (inactive, parented under its owner; a panel that holds a script hangs on its own, as on the
  * canvas), and lists of them get a small pool. UI placeholders carry a RectTransform. Art is blank
  * and the values a scene would set are plain small numbers. Each Button the scripts turn off is
- * paired with the click it stands for. Load then wakes the scene.
+ * paired with the click it stands for. The PlayFab stand-in keeps its players and statistics in
+ * a file beside the save. Load then wakes the scene.
  */
 using System;
 using System.Collections;
@@ -37,6 +38,7 @@ public static class Scene
 	{
 		PlayerLoop.Reset();
 		PlayFabSettings.TitleDataFile = Path.Combine(AppContext.BaseDirectory, "titledata.json");
+		PlayFabSettings.DataFile = Path.Combine(Application.persistentDataPath, "playfab.json");
 		Camera.main = new GameObject("Main Camera", typeof(Camera)).GetComponent<Camera>();
 
 		GameManager game = Make<GameManager>();

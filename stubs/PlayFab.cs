@@ -1,8 +1,10 @@
 /*
  * Stand-in for the PlayFab client SDK (PlayFab, PlayFab.ClientModels). No game server can be had
  * here, so this keeps the title on this machine: a login gives each device id its own player id;
- * the statistics each player sends are kept in memory per statistic name and ranked highest
- * first for the leaderboard calls (0-based Position; a board nobody has sent to is empty);
+ * the statistics each player sends are kept per statistic name and ranked highest first for the
+ * leaderboard calls (0-based Position; a board nobody has sent to is empty). Players and
+ * statistics are kept between starts in the JSON file at PlayFabSettings.DataFile, read on first
+ * use and written after each change; unset, they are kept in memory only.
  * GetTime answers the machine's UTC time; GetTitleData reads the key/value pairs of the JSON file
  * at PlayFabSettings.TitleDataFile. When that file is missing the server counts as unreachable
  * and every call fails.
@@ -25,13 +27,42 @@ namespace PlayFab
     public static class PlayFabSettings
     {
         public static string TitleDataFile = "titledata.json";
+        public static string DataFile;
     }
 
     public static class PlayFabClientAPI
     {
-        static readonly Dictionary<string, string> players = new Dictionary<string, string>();
-        static readonly Dictionary<string, List<PlayerLeaderboardEntry>> statistics = new Dictionary<string, List<PlayerLeaderboardEntry>>();
+        /// <summary>What the server keeps: device id to player id, and statistic name to player id to value.</summary>
+        class Title
+        {
+            public Dictionary<string, string> Players { get; set; } = new Dictionary<string, string>();
+            public Dictionary<string, Dictionary<string, int>> Statistics { get; set; } = new Dictionary<string, Dictionary<string, int>>();
+        }
+
+        static Title title;
+        static string titleFile;
         static string loggedIn;
+
+        /// <summary>The title kept in PlayFabSettings.DataFile, read again when that setting changes.</summary>
+        static Title Kept
+        {
+            get
+            {
+                if (title == null || titleFile != PlayFabSettings.DataFile)
+                {
+                    titleFile = PlayFabSettings.DataFile;
+                    title = titleFile != null && File.Exists(titleFile) ? JsonSerializer.Deserialize<Title>(File.ReadAllText(titleFile)) : new Title();
+                }
+                return title;
+            }
+        }
+
+        static void Keep()
+        {
+            if (titleFile == null) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(titleFile)));
+            File.WriteAllText(titleFile, JsonSerializer.Serialize(title));
+        }
 
         static bool Fails(Action<PlayFabError> errorCallback, bool needsLogin = true)
         {
@@ -44,6 +75,7 @@ namespace PlayFab
         public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
         {
             if (Fails(errorCallback, false)) return;
+            var players = Kept.Players;
             if (!players.TryGetValue(request.CustomId, out string id))
             {
                 if (!request.CreateAccount)
@@ -53,6 +85,7 @@ namespace PlayFab
                 }
                 id = (players.Count + 1).ToString("X16");
                 players[request.CustomId] = id;
+                Keep();
             }
             loggedIn = id;
             resultCallback?.Invoke(new LoginResult { PlayFabId = id });
@@ -63,11 +96,10 @@ namespace PlayFab
             if (Fails(errorCallback)) return;
             foreach (StatisticUpdate update in request.Statistics)
             {
-                if (!statistics.TryGetValue(update.StatisticName, out var board)) statistics[update.StatisticName] = board = new List<PlayerLeaderboardEntry>();
-                PlayerLeaderboardEntry entry = board.FirstOrDefault(e => e.PlayFabId == loggedIn);
-                if (entry == null) board.Add(entry = new PlayerLeaderboardEntry { PlayFabId = loggedIn });
-                entry.StatValue = update.Value;
+                if (!Kept.Statistics.TryGetValue(update.StatisticName, out var board)) Kept.Statistics[update.StatisticName] = board = new Dictionary<string, int>();
+                board[loggedIn] = update.Value;
             }
+            Keep();
             resultCallback?.Invoke(new UpdatePlayerStatisticsResult());
         }
 
@@ -75,9 +107,9 @@ namespace PlayFab
         {
             if (Fails(errorCallback)) return null;
             // A board that no player has sent a value to yet is empty.
-            if (!statistics.TryGetValue(statisticName, out var board)) board = new List<PlayerLeaderboardEntry>();
-            return board.OrderByDescending(e => e.StatValue)
-                .Select((e, i) => new PlayerLeaderboardEntry { PlayFabId = e.PlayFabId, StatValue = e.StatValue, Position = i }).ToList();
+            if (!Kept.Statistics.TryGetValue(statisticName, out var board)) board = new Dictionary<string, int>();
+            return board.OrderByDescending(e => e.Value)
+                .Select((e, i) => new PlayerLeaderboardEntry { PlayFabId = e.Key, StatValue = e.Value, Position = i }).ToList();
         }
 
         public static void GetLeaderboard(GetLeaderboardRequest request, Action<GetLeaderboardResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)

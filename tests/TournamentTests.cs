@@ -15,8 +15,7 @@ public class TournamentTests : GameTest
 	{
 		Game.Start();
 		Game.Run(Game.firstHero);
-		PlayFabSettings.TitleDataFile = Path.Combine(Application.persistentDataPath, "titledata.json");
-		File.WriteAllText(PlayFabSettings.TitleDataFile, "{ \"TournamentDate\": \"" + DateTime.UtcNow.ToString("yyyy-MM-dd") + "\", \"TournamentType\": \"2\" }");
+		TournamentToday();
 		string rival = null;
 		PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = "rival", CreateAccount = true }, r => rival = r.PlayFabId, e => { });
 		PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest { Statistics = new List<StatisticUpdate> { new StatisticUpdate { StatisticName = "Tourn B9", Value = 1000 } } }, r => { }, e => { });
@@ -35,17 +34,50 @@ public class TournamentTests : GameTest
 		return tournamentDay;
 	}
 
-	[Fact]
-	public void JoinedPlayerIsRankedInTheBracketAndClaimsThePlaceRewardOnceItEnds()
+	/// <summary>Title data that holds today's tournament, counted in enemies killed.</summary>
+	static void TournamentToday()
 	{
-		if (JoinBesideARival())
+		PlayFabSettings.TitleDataFile = Path.Combine(Application.persistentDataPath, "titledata.json");
+		File.WriteAllText(PlayFabSettings.TitleDataFile, "{ \"TournamentDate\": \"" + DateTime.UtcNow.ToString("yyyy-MM-dd") + "\", \"TournamentType\": \"2\" }");
+	}
+
+	/// <summary>Opens the tournament panel once the joined tournament has ended. On a tournament day its midnight
+	/// has not passed yet, so this first puts in place what checkTimes sets on the day after.</summary>
+	static void OpenOnceItEnded(bool tournamentDay)
+	{
+		if (tournamentDay)
+		{
+			game.tournStatus = 3;
+			game.tournActive = false;
+		}
+		Game.Run("click UIManager.clickedTournButton", "wait 0.1");
+	}
+
+	[Fact]
+	public void JoinedPlayerIsRankedInTheBracketAndClaimsThePlaceRewardOnALaterStart()
+	{
+		bool tournamentDay = JoinBesideARival();
+		if (tournamentDay)
 		{
 			Assert.StartsWith("button hidden", Program.Run("click TournamentPanel.clickedClaimButton"));
-			return;
 		}
 		Assert.Equal("1,000", panel.listCells[0].scoreText.text);
-		Assert.Equal(LoginManager.Instance.playFabID, panel.listCells[1].nameText.text);
+		string player = LoginManager.Instance.playFabID;
+		Assert.Equal(player, panel.listCells[1].nameText.text);
 		Assert.Equal("2", panel.listCells[1].placeText.text);
+		// The next start reads the same files, the server's kept players and statistics among them.
+		Game.Run("quit");
+		string next = Directory.CreateTempSubdirectory("td").FullName;
+		foreach (string file in Directory.GetFiles(Application.persistentDataPath))
+		{
+			File.Copy(file, Path.Combine(next, Path.GetFileName(file)));
+		}
+		Game.Start(next);
+		TournamentToday();
+		Game.Run("wait 21");
+		Assert.Equal(player, LoginManager.Instance.playFabID);
+		Assert.Equal(tournamentDay ? 2 : 3, game.tournStatus);
+		OpenOnceItEnded(tournamentDay);
 		Game.Run("click TournamentPanel.clickedClaimButton");
 		Assert.True(panel.claimPanel.activeSelf);
 		Assert.Equal("Bracket 9, place 2", panel.tournRewardsPanel.placeText.text);
@@ -55,10 +87,8 @@ public class TournamentTests : GameTest
 	[Fact]
 	public void CollectedCardsUnlockOrRaiseHeroesAndTheRewardIsClaimedOnce()
 	{
-		if (JoinBesideARival())
-		{
-			return;
-		}
+		bool tournamentDay = JoinBesideARival();
+		OpenOnceItEnded(tournamentDay);
 		// Second place in bracket 9 pays 10 common, 4 uncommon and 1 rare card.
 		Tower common = TowerManager.Instance.commonTowers[0];
 		Tower rare = TowerManager.Instance.rareTowers[0];
@@ -74,6 +104,7 @@ public class TournamentTests : GameTest
 		Assert.False(reveal.alreadyUnlocked);
 		Assert.False(panel.claimPanel.activeSelf);
 		game.checkTimes();
-		Assert.Equal(4, game.tournStatus);
+		// On its own day a joined tournament counts as running again, claimed or not.
+		Assert.Equal(tournamentDay ? 2 : 4, game.tournStatus);
 	}
 }
