@@ -2622,12 +2622,12 @@ public class Enemy : MonoBehaviour
                 else
                 {
                     onPathNum -= 1;
-                    // When backtracking would target waypoint 0, the index goes back to 1 and
-                    // confusion is cleared early, so the expiry step in the status checks cannot
-                    // add a second step.
-                    if(onPathNum == 0)
+                    // When backtracking would target waypoint 0, or passes it after confusion began
+                    // on the way to waypoint 1, the index goes back to 1 and confusion is cleared
+                    // early, so the expiry step in the status checks cannot add a second step.
+                    if(onPathNum <= 0)
                     {//We have reached the start of the path again, set isconfused to false again. Should prevent going backwards through all paths.
-                        onPathNum += 1;
+                        onPathNum = 1;
                         isConfused = false;
                         confusedTimer = 0;
                     }

@@ -175,7 +175,8 @@ public class TournamentPanel : MonoBehaviour
     /// <summary>
     /// 1-based leaderboard place of the local player. It is written only by updateTableCell when a
     /// drawn row's id matches the player's, so if the player's row is never drawn it keeps whatever
-    /// value it held before. updateRewardsPanel treats 0 as having no known place.
+    /// value it held before. updateRewardsPanel and clickedClaimButton treat 0 as having no known
+    /// place.
     /// </summary>
     public int savedYourPos;
     /// <summary>
@@ -315,10 +316,16 @@ public class TournamentPanel : MonoBehaviour
         }else
         {
             // Redraws every cached entry into the cell at the same index. Cells beyond
-            // listPos.Count are left untouched and keep any text from an earlier, longer draw.
+            // listPos.Count are emptied, so no text stays from an earlier, longer draw.
             for (int i = 0; i < listPos.Count; i++)
             {
                 updateTableCell(listCells[i], listPos[i], listName[i], listId[i], listVal[i]);
+            }
+            for (int i = listPos.Count; i < listCells.Count; i++)
+            {
+                listCells[i].placeText.text = "";
+                listCells[i].nameText.text = "";
+                listCells[i].scoreText.text = "";
             }
 
             // The table is revealed and the loading panel hidden. Update stops calling this method
@@ -481,7 +488,11 @@ public class TournamentPanel : MonoBehaviour
                     isLoaded = true;
                 }, error2 =>
                 {
-                    
+                    // A failed request closes the panel and shows the not-connected message, as
+                    // clickedTournButton does when the server cannot be reached.
+                    UIManager.Instance.tournPanel.SetActive(false);
+                    UIManager.Instance.tournNaPanel.SetActive(true);
+                    UIManager.Instance.tournNaNotConnectedPanel.SetActive(true);
                 },null,null);
             }else
             {
@@ -510,12 +521,16 @@ public class TournamentPanel : MonoBehaviour
                     isLoaded = true;
                 }, error2 =>
                 {
-                    
+                    UIManager.Instance.tournPanel.SetActive(false);
+                    UIManager.Instance.tournNaPanel.SetActive(true);
+                    UIManager.Instance.tournNaNotConnectedPanel.SetActive(true);
                 },null,null);
             }
         }, error =>
         {
-            
+            UIManager.Instance.tournPanel.SetActive(false);
+            UIManager.Instance.tournNaPanel.SetActive(true);
+            UIManager.Instance.tournNaNotConnectedPanel.SetActive(true);
         },null,null);
     }
 
@@ -1301,7 +1316,8 @@ public class TournamentPanel : MonoBehaviour
     /// </summary>
     public void clickedClaimButton()
     {
-        if (isLoaded == false)
+        // A place of 0 means the player's row has not been drawn yet, and so has no reward row.
+        if (isLoaded == false || savedYourPos == 0)
         {
             return;
         }
@@ -1311,7 +1327,7 @@ public class TournamentPanel : MonoBehaviour
         GameManager.Instance.iapTournBoost = false;
 
         // For example, bracket 3 with place 2 gives row 2, which pays 18 common, 10 uncommon, 8
-        // rare, 6 ultra and 2 legendary. A place of 0 would map to row 1.
+        // rare, 6 ultra and 2 legendary.
         int theBracket = getBracketPlacement(savedYourBracket);
         tournRewardsPanel.bracketNum = savedYourBracket;
         // The panel receives the raw place as well as the counts, so it can show the exact place

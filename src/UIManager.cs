@@ -1893,24 +1893,23 @@ public class UIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// isWatchingAd makes Update pause the game; HandleShowResult is registered as the callback for
-	/// the rewarded video.
+	/// While a ready rewarded video plays, isWatchingAd makes Update pause the game; HandleShowResult
+	/// is registered as the callback for the rewarded video.
 	/// </summary>
 	public void clickedWatchAdButton()
 	{
-		isWatchingAd = true;
-
 		if (Advertisement.IsReady("rewardedVideo"))
 		{
+			isWatchingAd = true;
 			var options = new ShowOptions { resultCallback = HandleShowResult };
 			Advertisement.Show("rewardedVideo", options);
 		}
 	}
 
 	/// <summary>
-	/// Finishes the reward ad: logs ad_watched to AppsFlyer, clears the pause flag, swaps the watch
-	/// button for collect and advances milestones the same way as the skip-ads branch of
-	/// clickedVideoAdButton.
+	/// Finishes the reward ad: logs ad_watched to AppsFlyer, clears the pause flag and, for a video
+	/// watched to the end, swaps the watch button for collect and advances milestones the same way
+	/// as the skip-ads branch of clickedVideoAdButton.
 	/// </summary>
 	void HandleShowResult(ShowResult result)
 	{
@@ -1919,6 +1918,10 @@ public class UIManager : MonoBehaviour
 		AppsFlyer.trackRichEvent("ad_watched", dictionary);
 
 		isWatchingAd = false;
+		if (result != ShowResult.Finished)
+		{
+			return;
+		}
 		videoAdExitButton.SetActive(false);
 		videoAdDesc.text = "Enjoy your reward!";
 		videoAdWatchButton.SetActive(false);

@@ -39,6 +39,12 @@ public class RewardTests : GameTest
 		Game.Start();
 		Game.Run("click UIManager.clickedVideoAdButton");
 		Assert.True(ui.videoAdPanel.activeSelf);
+		// With no ad ready the watch button neither pauses the game nor offers the reward.
+		UnityEngine.Advertisements.Advertisement.isInitialized = false;
+		Game.Run("click UIManager.clickedWatchAdButton");
+		UnityEngine.Advertisements.Advertisement.isInitialized = true;
+		Assert.False(ui.gameIsPaused);
+		Assert.False(ui.videoAdCollectButton.activeSelf);
 		ui.videoAdRewardNum = 4;
 		Game.Run("click UIManager.clickedWatchAdButton");
 		Assert.Equal(1, game.adsWatched);

@@ -23,4 +23,20 @@ public class StatusEffectTests
 		}
 		Assert.True(hit);
 	}
+
+	[Fact]
+	public void EnemyConfusedOnItsFirstStretchTurnsBackNoFurtherThanThePathStart()
+	{
+		Game.Start();
+		Game.Run("wait 1");
+		Enemy enemy = EnemyManager.Instance.listCurrEnemies.Find(e => e.isInGameArea);
+		Assert.Equal(1, enemy.onPathNum);
+		Tower hero = TowerManager.Instance.listTowers[2];
+		hero.subClass.towerID = 321;
+		enemy.useSpell(hero);
+		Assert.True(enemy.isConfused);
+		Game.Run("wait 1.5");
+		Assert.False(enemy.isConfused);
+		Assert.Equal(1, enemy.onPathNum);
+	}
 }

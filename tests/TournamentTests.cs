@@ -42,15 +42,18 @@ public class TournamentTests : GameTest
 	}
 
 	/// <summary>Opens the tournament panel once the joined tournament has ended. On a tournament day its midnight
-	/// has not passed yet, so this first puts in place what checkTimes sets on the day after.</summary>
-	static void OpenOnceItEnded(bool tournamentDay)
+	/// has not passed yet, so this first puts in place what checkTimes sets on the day after. sameFrame runs in the
+	/// frame the panel opens, before its rows are drawn.</summary>
+	static void OpenOnceItEnded(bool tournamentDay, Action sameFrame = null)
 	{
 		if (tournamentDay)
 		{
 			game.tournStatus = 3;
 			game.tournActive = false;
 		}
-		Game.Run("click UIManager.clickedTournButton", "wait 0.1");
+		ui.clickedTournButton();
+		sameFrame?.Invoke();
+		Game.Run("wait 0.1");
 	}
 
 	[Fact]
@@ -77,7 +80,9 @@ public class TournamentTests : GameTest
 		Game.Run("wait 21");
 		Assert.Equal(player, LoginManager.Instance.playFabID);
 		Assert.Equal(tournamentDay ? 2 : 3, game.tournStatus);
-		OpenOnceItEnded(tournamentDay);
+		OpenOnceItEnded(tournamentDay, panel.clickedClaimButton);
+		// Claimed in the frame the board loads, before the player's row is drawn, there is no place to pay yet.
+		Assert.False(panel.claimPanel.activeSelf);
 		Game.Run("click TournamentPanel.clickedClaimButton");
 		Assert.True(panel.claimPanel.activeSelf);
 		Assert.Equal("Bracket 9, place 2", panel.tournRewardsPanel.placeText.text);
