@@ -488,11 +488,7 @@ public class TournamentPanel : MonoBehaviour
                     isLoaded = true;
                 }, error2 =>
                 {
-                    // A failed request closes the panel and shows the not-connected message, as
-                    // clickedTournButton does when the server cannot be reached.
-                    UIManager.Instance.tournPanel.SetActive(false);
-                    UIManager.Instance.tournNaPanel.SetActive(true);
-                    UIManager.Instance.tournNaNotConnectedPanel.SetActive(true);
+                    showNotConnected();
                 },null,null);
             }else
             {
@@ -521,17 +517,24 @@ public class TournamentPanel : MonoBehaviour
                     isLoaded = true;
                 }, error2 =>
                 {
-                    UIManager.Instance.tournPanel.SetActive(false);
-                    UIManager.Instance.tournNaPanel.SetActive(true);
-                    UIManager.Instance.tournNaNotConnectedPanel.SetActive(true);
+                    showNotConnected();
                 },null,null);
             }
         }, error =>
         {
-            UIManager.Instance.tournPanel.SetActive(false);
-            UIManager.Instance.tournNaPanel.SetActive(true);
-            UIManager.Instance.tournNaNotConnectedPanel.SetActive(true);
+            showNotConnected();
         },null,null);
+    }
+
+    /// <summary>
+    /// A failed leaderboard request closes the panel and shows the not-connected message, as
+    /// clickedTournButton does when the server cannot be reached.
+    /// </summary>
+    void showNotConnected()
+    {
+        UIManager.Instance.tournPanel.SetActive(false);
+        UIManager.Instance.tournNaPanel.SetActive(true);
+        UIManager.Instance.tournNaNotConnectedPanel.SetActive(true);
     }
 
     /// <summary>
