@@ -350,7 +350,7 @@ public class Tower : MonoBehaviour
         }
 
         //speed upgrade
-        attSpeed *= 1f - ((float)GameManager.Instance.resLvlAttSpeed * 0.05f);
+        attSpeed *= 1f - (GameManager.Instance.resLvlAttSpeed * 0.05f);
 
         //skill
         if (!bypassSkills && GameManager.Instance.skillActive4 > 0)
@@ -428,66 +428,66 @@ public class Tower : MonoBehaviour
         // Collection bonus for this hero's rarity: a rarity 3 hero with heroColl3 at 2 gets x1.3.
         if (subClass.rarity == 1)
         {
-            dps *= 1f + ((float)GameManager.Instance.heroColl1 * 0.05f);
+            dps *= 1f + (GameManager.Instance.heroColl1 * 0.05f);
         }
         else if (subClass.rarity == 2)
         {
-            dps *= 1f + ((float)GameManager.Instance.heroColl2 * 0.1f);
+            dps *= 1f + (GameManager.Instance.heroColl2 * 0.1f);
         }
         else if (subClass.rarity == 3)
         {
-            dps *= 1f + ((float)GameManager.Instance.heroColl3 * 0.15f);
+            dps *= 1f + (GameManager.Instance.heroColl3 * 0.15f);
         }
         else if (subClass.rarity == 4)
         {
-            dps *= 1f + ((float)GameManager.Instance.heroColl4 * 0.2f);
+            dps *= 1f + (GameManager.Instance.heroColl4 * 0.2f);
         }
         else if (subClass.rarity == 5)
         {
-            dps *= 1f + ((float)GameManager.Instance.heroColl5 * 0.25f);
+            dps *= 1f + (GameManager.Instance.heroColl5 * 0.25f);
         }
         else if (subClass.rarity == 6)
         {
-            dps *= 1f + ((float)GameManager.Instance.heroColl6 * 0.3f);
+            dps *= 1f + (GameManager.Instance.heroColl6 * 0.3f);
         }
         else if (subClass.rarity == 7)
         {
-            dps *= 1f + ((float)GameManager.Instance.heroColl7 * 0.35f);
+            dps *= 1f + (GameManager.Instance.heroColl7 * 0.35f);
         }
         else if (subClass.rarity == 8)
         {
-            dps *= 1f + ((float)GameManager.Instance.heroColl8 * 0.75f);
+            dps *= 1f + (GameManager.Instance.heroColl8 * 0.75f);
         }
 
         //tier bonus
         dps *= 1f + ((tierLevel - 1) * 0.25f);
 
         //ad milestone bonus
-        dps *= 1f + ((float)GameManager.Instance.adMilestones * 0.1f);
+        dps *= 1f + (GameManager.Instance.adMilestones * 0.1f);
 
         //resource upgrade
-        dps *= 1f + ((float)GameManager.Instance.resLvlDamage * 0.10f);
+        dps *= 1f + (GameManager.Instance.resLvlDamage * 0.10f);
 
         //aura artifact
-        dps *= 1f + ((float)GameManager.Instance.auraLvl1 * 0.10f);
+        dps *= 1f + (GameManager.Instance.auraLvl1 * 0.10f);
 
         //artifacts
         float dmgBonusArti = 1f;
         // Artifact 1 counts for every hero, and only the artifact among 2, 3 and 4 that matches
         // the hero's type adds 6% per level; artLvl1 at 5 and artLvl2 at 3 on a melee hero give
         // 1.28.
-        dmgBonusArti += (float)GameManager.Instance.artLvl1 * 0.02f; //level dmg
+        dmgBonusArti += GameManager.Instance.artLvl1 * 0.02f; //level dmg
         if (subClass.towerType == 1) //melee
         {
-            dmgBonusArti += (float)GameManager.Instance.artLvl2 * 0.06f;
+            dmgBonusArti += GameManager.Instance.artLvl2 * 0.06f;
         }
         else if (subClass.towerType == 2) //range
         {
-            dmgBonusArti += (float)GameManager.Instance.artLvl3 * 0.06f;
+            dmgBonusArti += GameManager.Instance.artLvl3 * 0.06f;
         }
         else if (subClass.towerType == 3) //mage
         {
-            dmgBonusArti += (float)GameManager.Instance.artLvl4 * 0.06f;
+            dmgBonusArti += GameManager.Instance.artLvl4 * 0.06f;
         }
         dps *= dmgBonusArti;
 
@@ -537,7 +537,7 @@ public class Tower : MonoBehaviour
             {
                 // Skill 2 at level 1 makes bonus 1 and doubles DPS; at level 3 bonus is 1.3,
                 // giving x2.3.
-                float bonus = 1f + ((float)(GameManager.Instance.resLvlSkill2 - 1) * 0.15f);
+                float bonus = 1f + ((GameManager.Instance.resLvlSkill2 - 1) * 0.15f);
                 dps *= 1f + bonus;
             }
 
@@ -582,10 +582,10 @@ public class Tower : MonoBehaviour
         // bonuses. An 80 hit with resLvlCritDamage 2 and nothing else gives 160 x 1.2 = 192.
         double dmg = getDmg(bypassSkills) * 2; //base crit dmg is double
 
-        dmg *= 1f + ((float)(GameManager.Instance.resLvlCritDamage) * 0.10f);
+        dmg *= 1f + (GameManager.Instance.resLvlCritDamage * 0.10f);
 
         //artifact 7
-        dmg *= 1f + ((float)GameManager.Instance.artLvl7 * 0.05f);
+        dmg *= 1f + (GameManager.Instance.artLvl7 * 0.05f);
 
         //hero cards
         float heroCardBonus = 1f;
@@ -653,7 +653,7 @@ public class Tower : MonoBehaviour
         }
 
         //resource
-        range *= 1f + ((float)GameManager.Instance.resLvlRange * 0.1f);
+        range *= 1f + (GameManager.Instance.resLvlRange * 0.1f);
 
         //hero cards
         float heroCardBonus = 1;
@@ -672,7 +672,7 @@ public class Tower : MonoBehaviour
         // Cooldown in seconds, 5% shorter per resLvlSpellCd level: 20 s at level 4 gives 16 s.
         // TowerInfoMenu treats 999 or more as a spell that is always active.
         float cdTime = subClass.activeCooldownTime;
-        cdTime *= 1f - ((float)GameManager.Instance.resLvlSpellCd * 0.05f);
+        cdTime *= 1f - (GameManager.Instance.resLvlSpellCd * 0.05f);
         return (cdTime);
     }
 

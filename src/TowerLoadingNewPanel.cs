@@ -196,7 +196,7 @@ public class TowerLoadingNewPanel : MonoBehaviour
                     // currTierAmt 30 and nextTierAmt 45, the text reads "10 / 25 exp" and the
                     // slider is 0.4.
                     equipNextAmt.text = (thisTower.currTierAmt - thisTower.lastTierAmt) + " / " + (thisTower.nextTierAmt - thisTower.lastTierAmt) + " exp";
-                    equipSlider.value = ((float)(thisTower.currTierAmt - thisTower.lastTierAmt)) / ((float)(thisTower.nextTierAmt - thisTower.lastTierAmt));
+                    equipSlider.value = (float)(thisTower.currTierAmt - thisTower.lastTierAmt) / (thisTower.nextTierAmt - thisTower.lastTierAmt);
                 }
             }
             else
