@@ -702,42 +702,42 @@ public class GameManager : MonoBehaviour
                 onWaveNum++;
 
                 //calc new enemy hp growth
-                int tmp25 = onWaveNum / 20; //0, 1, 2, etc
-                int tmp50 = 1 + (onWaveNum / 50); //1, 2, 3, etc
-                int tmp120 = 1 + (onWaveNum / 120); //1, 2, 3, etc
-                int tmp250 = 1 + (2 * (onWaveNum / 250)); //1, 3, 5, etc
-                int tmp400 = 1 + (2 * (onWaveNum / 400)); //1, 3, 5, etc
-                int tmp750 = 1 + (3 * (onWaveNum / 750)); //1, 4, 7, etc
-                int tmp1k = 1 + (3 * (onWaveNum / 1000)); //1, 4, 7, etc
+                int tier20 = onWaveNum / 20; //0, 1, 2, etc
+                int tier50 = 1 + (onWaveNum / 50); //1, 2, 3, etc
+                int tier120 = 1 + (onWaveNum / 120); //1, 2, 3, etc
+                int tier250 = 1 + (2 * (onWaveNum / 250)); //1, 3, 5, etc
+                int tier400 = 1 + (2 * (onWaveNum / 400)); //1, 3, 5, etc
+                int tier750 = 1 + (3 * (onWaveNum / 750)); //1, 4, 7, etc
+                int tier1000 = 1 + (3 * (onWaveNum / 1000)); //1, 4, 7, etc
                 // Below their starting waves these three factors stay 1. From waves 2000, 3500 and
                 // 5000 they jump to 2, 3 and 4, then grow by that same amount every 200, 150 and
-                // 100 waves. For example, wave 2450 gives tmp2k = 2 + 2 * (450 / 200) = 6.
-                int tmp2k = 1; //2, 4, 6, etc
+                // 100 waves. For example, wave 2450 gives tier2000 = 2 + 2 * (450 / 200) = 6.
+                int tier2000 = 1; //2, 4, 6, etc
                 if (onWaveNum >= 2000)
                 {
-                    int num = (onWaveNum - 2000);
-                    tmp2k = 2 + (2 * (num / 200));
+                    int over2000 = (onWaveNum - 2000);
+                    tier2000 = 2 + (2 * (over2000 / 200));
                 }
-                int tmp35k = 1; //3, 6, 9, etc
+                int tier3500 = 1; //3, 6, 9, etc
                 if (onWaveNum >= 3500)
                 {
-                    int num = (onWaveNum - 3500);
-                    tmp35k = 3 + (3 * (num / 150));
+                    int over3500 = (onWaveNum - 3500);
+                    tier3500 = 3 + (3 * (over3500 / 150));
                 }
-                int tmp5k = 1; //4, 8, 12, etc
+                int tier5000 = 1; //4, 8, 12, etc
                 if (onWaveNum >= 5000)
                 {
-                    int num = (onWaveNum - 5000);
-                    tmp5k = 4 + (4 * (num / 100));
+                    int over5000 = (onWaveNum - 5000);
+                    tier5000 = 4 + (4 * (over5000 / 100));
                 }
                 // The growth rate is 2 plus the product of all ten factors, computed in float. The
                 // /20 factor is 0 below wave 20, so early waves add exactly 2 times the wave
                 // number. At wave 60 the factors 3 and 2 with the rest at 1 give 2 + 6 = 8, and
                 // the step below adds 8 * 60 = 480 HP.
-                float newTmp = 2f + ((float)tmp25 * tmp50 * tmp120 * tmp250 * tmp400 * tmp750 * tmp1k * tmp2k * tmp35k * tmp5k);
+                float growthRate = 2f + ((float)tier20 * tier50 * tier120 * tier250 * tier400 * tier750 * tier1000 * tier2000 * tier3500 * tier5000);
 
                 //calc new base hp
-                double extraAmount = newTmp * onWaveNum;
+                double extraAmount = growthRate * onWaveNum;
                 // Each step is rounded to a whole number before adding, so an integral baseEnemyHp
                 // stays integral.
                 extraAmount = Math.Round(extraAmount, 0); //removes long decimals
@@ -1426,35 +1426,35 @@ public class GameManager : MonoBehaviour
         for (int i = startWave; i <= endWave; i++)
         {
             //calc new enemy hp growth
-            int tmp25 = i / 20; //0, 1, 2, etc
-            int tmp50 = 1 + (i / 50); //1, 2, 3, etc
-            int tmp120 = 1 + (i / 120); //1, 2, 3, etc
-            int tmp250 = 1 + (2 * (i / 250)); //1, 3, 5, etc
-            int tmp400 = 1 + (2 * (i / 400)); //1, 3, 5, etc
-            int tmp750 = 1 + (3 * (i / 750)); //1, 4, 7, etc
-            int tmp1k = 1 + (3 * (i / 1000)); //1, 4, 7, etc
-            int tmp2k = 1; //2, 4, 6, etc
+            int tier20 = i / 20; //0, 1, 2, etc
+            int tier50 = 1 + (i / 50); //1, 2, 3, etc
+            int tier120 = 1 + (i / 120); //1, 2, 3, etc
+            int tier250 = 1 + (2 * (i / 250)); //1, 3, 5, etc
+            int tier400 = 1 + (2 * (i / 400)); //1, 3, 5, etc
+            int tier750 = 1 + (3 * (i / 750)); //1, 4, 7, etc
+            int tier1000 = 1 + (3 * (i / 1000)); //1, 4, 7, etc
+            int tier2000 = 1; //2, 4, 6, etc
             if (i >= 2000)
             {
-                int num = (i - 2000);
-                tmp2k = 2 + (2 * (num / 200));
+                int over2000 = (i - 2000);
+                tier2000 = 2 + (2 * (over2000 / 200));
             }
-            int tmp35k = 1; //3, 6, 9, etc
+            int tier3500 = 1; //3, 6, 9, etc
             if (i >= 3500)
             {
-                int num = (i - 3500);
-                tmp35k = 3 + (3 * (num / 150));
+                int over3500 = (i - 3500);
+                tier3500 = 3 + (3 * (over3500 / 150));
             }
-            int tmp5k = 1; //4, 8, 12, etc
+            int tier5000 = 1; //4, 8, 12, etc
             if (i >= 5000)
             {
-                int num = (i - 5000);
-                tmp5k = 4 + (4 * (num / 100));
+                int over5000 = (i - 5000);
+                tier5000 = 4 + (4 * (over5000 / 100));
             }
-            float newTmp = 2f + ((float)tmp25 * tmp50 * tmp120 * tmp250 * tmp400 * tmp750 * tmp1k * tmp2k * tmp35k * tmp5k);
+            float growthRate = 2f + ((float)tier20 * tier50 * tier120 * tier250 * tier400 * tier750 * tier1000 * tier2000 * tier3500 * tier5000);
 
             //calc new base hp
-            double extraAmount = newTmp * i;
+            double extraAmount = growthRate * i;
             extraAmount = Math.Round(extraAmount, 0); //removes long decimals
             newHp += extraAmount;
         }

@@ -2491,49 +2491,49 @@ public class UIManager : MonoBehaviour
 
 		for (int i = 1; i <= equivWave; i++)
 		{
-			// Factors step up by integer division: axHp every 20 waves, bxHp every 50, cxHp every
-			// 120, and the later ones by 2 or 3 per step; hxHp, ixHp and jxHp stay 1 until waves
-			// 2000, 3500 and 5000, then jump to at least 2, 3 and 4.
-			int axHp = i / 20;
+			// Factors step up by integer division: tier20 every 20 waves, tier50 every 50, tier120
+			// every 120, and the later ones by 2 or 3 per step; tier2000, tier3500 and tier5000
+			// stay 1 until waves 2000, 3500 and 5000, then jump to at least 2, 3 and 4.
+			int tier20 = i / 20;
 
-			int bxHp = 1 + (i / 50);
+			int tier50 = 1 + (i / 50);
 
-			int cxHp = 1 + (i / 120);
+			int tier120 = 1 + (i / 120);
 
-			int dxHp = 1 + (((2 * (i / 250))));
+			int tier250 = 1 + (2 * (i / 250));
 
-			int exHp = 1 + (((2 * (i / 400))));
+			int tier400 = 1 + (2 * (i / 400));
 
-			int fxHp = 1 + (((3 * (i / 750))));
+			int tier750 = 1 + (3 * (i / 750));
 
-			int gxHp = 1 + (((3 * (i / 1000))));
+			int tier1000 = 1 + (3 * (i / 1000));
 
-			int hxHp = 1;
+			int tier2000 = 1;
 			if (i >= 2000)
 			{
 				var over2000 = i - 2000;
-				hxHp = 2 + (((2 * (over2000 / 200))));
+				tier2000 = 2 + (2 * (over2000 / 200));
 			}
 
-			int ixHp = 1;
+			int tier3500 = 1;
 			if (i >= 3500)
 			{
 				var over3500 = i - 3500;
-				ixHp = 3 + (((3 * (over3500 / 150))));
+				tier3500 = 3 + (3 * (over3500 / 150));
 			}
 
-			int jxHp = 1;
+			int tier5000 = 1;
 			if (i >= 5000)
 			{
 				var over5000 = i - 5000;
-				jxHp = 4 + (((4 * (over5000 / 100))));
+				tier5000 = 4 + (4 * (over5000 / 100));
 			}
 
 			// The cast makes the whole product float arithmetic instead of int. Highest wave 80 →
 			// waves 1–40: waves 1–19 add 380, waves 20–39 add 3i = 1,770, wave 40 adds 4 × 40 =
 			// 160, total 2,320.
-			float xHp = 2 + ((float)axHp * bxHp * cxHp * dxHp * exHp * fxHp * gxHp * hxHp * ixHp * jxHp);
-			double newHp = xHp * i;
+			float growthRate = 2 + ((float)tier20 * tier50 * tier120 * tier250 * tier400 * tier750 * tier1000 * tier2000 * tier3500 * tier5000);
+			double newHp = growthRate * i;
 			newHp = System.Math.Round(newHp, 0);
 			newBaseHp += newHp;
 		}
