@@ -89,8 +89,7 @@ public class Tower : MonoBehaviour
     {
         // JsonUtility writes this component's serializable fields, so the NonSerialized references
         // and timers are not stored.
-        string stringData = JsonUtility.ToJson(this);
-        return (stringData);
+        return JsonUtility.ToJson(this);
     }
 
     public void loadData(string _loadData)

@@ -1564,8 +1564,7 @@ public class UIManager : MonoBehaviour
 		offCardMult += GameManager.Instance.cardOfflineGold4 * 0.2f;
 		offCardMult += GameManager.Instance.cardOfflineGold5 * 0.25f;
 
-		var goldPerMin2 = goldPerMin * offCardMult;
-		goldPerMin = (int)goldPerMin2;
+		goldPerMin = (int)(goldPerMin * offCardMult);
 
 		// Without the offline gold perk, minutes are capped at 240; the uncapped count still
 		// drives the missed-gold text. Six hours away is 360 minutes → 240 × 110 = 26,400 gold,
@@ -2634,8 +2633,7 @@ public class UIManager : MonoBehaviour
 		orbCardMult += GameManager.Instance.cardChallengeOrbs4 * 0.04f;
 		orbCardMult += GameManager.Instance.cardChallengeOrbs5 * 0.05f;
 
-		var orbs2 = orbs * orbCardMult;
-		orbs = (int)orbs2;
+		orbs = (int)(orbs * orbCardMult);
 
 		GameManager.Instance.resOrbs += orbs;
 		// leadChalMapKills takes this round's kills whether or not they beat the record; the
