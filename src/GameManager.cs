@@ -1985,7 +1985,7 @@ public class GameManager : MonoBehaviour
         // Speed-scaled frame time is used only for skills. Play time, server timers and horde
         // timers use unscaled time, so the 20-, 30- and 60-second intervals hold at any game
         // speed.
-        float tmpTime = Time.deltaTime * settings2xSpeed;
+        float speedDeltaTime = Time.deltaTime * settings2xSpeed;
 
         //connect and time debug stuff
         if (LoginManager.Instance.isConnectedPlayfab)
@@ -2147,7 +2147,7 @@ public class GameManager : MonoBehaviour
             // 2. When the effect ends the grey bar appears, and on later frames the 180-second
             // cooldown counts down. At 0 the button is re-enabled and the grey bar and time text
             // are hidden. Both values are clamped to 0, so the next frame takes neither branch.
-            skillActive1 -= tmpTime; //status = active duration
+            skillActive1 -= speedDeltaTime; //status = active duration
 
             UIManager.Instance.skillFillYellow1.fillAmount = skillActive1 / 2;
             UIManager.Instance.skillTimeText1.text = skillActive1.ToString("f0");
@@ -2161,7 +2161,7 @@ public class GameManager : MonoBehaviour
         }
         else if (skillCooldown1 > 0)
         {
-            skillCooldown1 -= tmpTime; //status = cd until active again
+            skillCooldown1 -= speedDeltaTime; //status = cd until active again
 
             UIManager.Instance.skillFillGrey1.fillAmount = skillCooldown1 / 180;
             UIManager.Instance.skillTimeText1.text = skillCooldown1.ToString("f0");
@@ -2179,7 +2179,7 @@ public class GameManager : MonoBehaviour
         {
             // Skills 2 to 4 follow the same pattern with a 240-second cooldown; skills 2 and 4
             // have a 15-second effect, skill 3 a 2-second one.
-            skillActive2 -= tmpTime; //status = active duration
+            skillActive2 -= speedDeltaTime; //status = active duration
 
             UIManager.Instance.skillFillYellow2.fillAmount = skillActive2 / 15;
             UIManager.Instance.skillTimeText2.text = skillActive2.ToString("f0");
@@ -2193,7 +2193,7 @@ public class GameManager : MonoBehaviour
         }
         else if (skillCooldown2 > 0)
         {
-            skillCooldown2 -= tmpTime; //status = cd until active again
+            skillCooldown2 -= speedDeltaTime; //status = cd until active again
 
             UIManager.Instance.skillFillGrey2.fillAmount = skillCooldown2 / 240;
             UIManager.Instance.skillTimeText2.text = skillCooldown2.ToString("f0");
@@ -2209,7 +2209,7 @@ public class GameManager : MonoBehaviour
 
         if (skillActive3 > 0)
         {
-            skillActive3 -= tmpTime; //status = active duration
+            skillActive3 -= speedDeltaTime; //status = active duration
 
             UIManager.Instance.skillFillYellow3.fillAmount = skillActive3 / 2;
             UIManager.Instance.skillTimeText3.text = skillActive3.ToString("f0");
@@ -2223,7 +2223,7 @@ public class GameManager : MonoBehaviour
         }
         else if (skillCooldown3 > 0)
         {
-            skillCooldown3 -= tmpTime; //status = cd until active again
+            skillCooldown3 -= speedDeltaTime; //status = cd until active again
 
             UIManager.Instance.skillFillGrey3.fillAmount = skillCooldown3 / 240;
             UIManager.Instance.skillTimeText3.text = skillCooldown3.ToString("f0");
@@ -2239,7 +2239,7 @@ public class GameManager : MonoBehaviour
 
         if (skillActive4 > 0)
         {
-            skillActive4 -= tmpTime; //status = active duration
+            skillActive4 -= speedDeltaTime; //status = active duration
 
             UIManager.Instance.skillFillYellow4.fillAmount = skillActive4 / 15;
             UIManager.Instance.skillTimeText4.text = skillActive4.ToString("f0");
@@ -2253,7 +2253,7 @@ public class GameManager : MonoBehaviour
         }
         else if (skillCooldown4 > 0)
         {
-            skillCooldown4 -= tmpTime; //status = cd until active again
+            skillCooldown4 -= speedDeltaTime; //status = cd until active again
 
             UIManager.Instance.skillFillGrey4.fillAmount = skillCooldown4 / 240;
             UIManager.Instance.skillTimeText4.text = skillCooldown4.ToString("f0");
@@ -2275,7 +2275,7 @@ public class GameManager : MonoBehaviour
             // Skill 5's full duration grows with research: 3 seconds at level 1 plus 0.25 per
             // extra level, so level 5 gives 4 seconds. Its yellow bar is scaled by that value
             // instead of a constant, and its cooldown bar uses 300 seconds.
-            skillActive5 -= tmpTime; //status = active duration
+            skillActive5 -= speedDeltaTime; //status = active duration
 
             UIManager.Instance.skillFillYellow5.fillAmount = skillActive5 / maxActive;
             UIManager.Instance.skillTimeText5.text = skillActive5.ToString("f0");
@@ -2289,7 +2289,7 @@ public class GameManager : MonoBehaviour
         }
         else if (skillCooldown5 > 0)
         {
-            skillCooldown5 -= tmpTime; //status = cd until active again
+            skillCooldown5 -= speedDeltaTime; //status = cd until active again
 
             UIManager.Instance.skillFillGrey5.fillAmount = skillCooldown5 / 300;
             UIManager.Instance.skillTimeText5.text = skillCooldown5.ToString("f0");

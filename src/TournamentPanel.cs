@@ -715,33 +715,33 @@ public class TournamentPanel : MonoBehaviour
             // For example, on a non-WebGL build, bracket 5 and place 8 fail the checks against 1,
             // 2, 3 and 5 and pass the check against 10. That gives row 5, so the marker moves to
             // -60.
-            int theBracket = getBracketPlacement(savedYourBracket);
+            int rewardRow = getBracketPlacement(savedYourBracket);
             float theYPos = 0f;
-            if (theBracket == 1)
+            if (rewardRow == 1)
             {
                 theYPos = settingYPos1;
-            }else if (theBracket == 2)
+            }else if (rewardRow == 2)
             {
                 theYPos = settingYPos2;
-            }else if (theBracket == 3)
+            }else if (rewardRow == 3)
             {
                 theYPos = settingYPos3;
-            }else if (theBracket == 4)
+            }else if (rewardRow == 4)
             {
                 theYPos = settingYPos4;
-            }else if (theBracket == 5)
+            }else if (rewardRow == 5)
             {
                 theYPos = settingYPos5;
-            }else if (theBracket == 6)
+            }else if (rewardRow == 6)
             {
                 theYPos = settingYPos6;
-            }else if (theBracket == 7)
+            }else if (rewardRow == 7)
             {
                 theYPos = settingYPos7;
-            }else if (theBracket == 8)
+            }else if (rewardRow == 8)
             {
                 theYPos = settingYPos8;
-            }else if (theBracket == 9)
+            }else if (rewardRow == 9)
             {
                 theYPos = settingYPos9;
             }
@@ -1331,16 +1331,16 @@ public class TournamentPanel : MonoBehaviour
 
         // For example, bracket 3 with place 2 gives row 2, which pays 18 common, 10 uncommon, 8
         // rare, 6 ultra and 2 legendary.
-        int theBracket = getBracketPlacement(savedYourBracket);
+        int rewardRow = getBracketPlacement(savedYourBracket);
         tournRewardsPanel.bracketNum = savedYourBracket;
         // The panel receives the raw place as well as the counts, so it can show the exact place
         // rather than the row's range.
         tournRewardsPanel.placeNum = savedYourPos;
-        tournRewardsPanel.commonNum = getCommonReward(savedYourBracket, theBracket);
-        tournRewardsPanel.uncommonNum = getUncommonReward(savedYourBracket, theBracket);
-        tournRewardsPanel.rareNum = getRareReward(savedYourBracket, theBracket);
-        tournRewardsPanel.ultraNum = getUltraReward(savedYourBracket, theBracket);
-        tournRewardsPanel.legendaryNum = getLegendaryReward(savedYourBracket, theBracket);
+        tournRewardsPanel.commonNum = getCommonReward(savedYourBracket, rewardRow);
+        tournRewardsPanel.uncommonNum = getUncommonReward(savedYourBracket, rewardRow);
+        tournRewardsPanel.rareNum = getRareReward(savedYourBracket, rewardRow);
+        tournRewardsPanel.ultraNum = getUltraReward(savedYourBracket, rewardRow);
+        tournRewardsPanel.legendaryNum = getLegendaryReward(savedYourBracket, rewardRow);
 
         // The claim panel opens before this panel closes itself. Setting tournActive to false lets
         // the next updateLeaderboards run recompute the bracket unless the unclaimed same-day rule

@@ -175,16 +175,16 @@ public class TowerLoadingNewPanel : MonoBehaviour
             {
                 // The experience shown is 5 plus the GameManager bonuses, so auraLvl10 = 2 with
                 // the other values at 0 shows "+7 exp"; here it is only displayed.
-                int randExp = 5;
-                randExp += GameManager.Instance.auraLvl10;
-                randExp += GameManager.Instance.cardTierExp1;
-                randExp += GameManager.Instance.cardTierExp2;
-                randExp += GameManager.Instance.cardTierExp3;
-                randExp += GameManager.Instance.cardTierExp4;
-                randExp += GameManager.Instance.cardTierExp5;
+                int gainedExp = 5;
+                gainedExp += GameManager.Instance.auraLvl10;
+                gainedExp += GameManager.Instance.cardTierExp1;
+                gainedExp += GameManager.Instance.cardTierExp2;
+                gainedExp += GameManager.Instance.cardTierExp3;
+                gainedExp += GameManager.Instance.cardTierExp4;
+                gainedExp += GameManager.Instance.cardTierExp5;
 
                 tierText.text = "Tier " + thisTower.tierLevel;
-                expText.text = "+" + randExp + " exp";
+                expText.text = "+" + gainedExp + " exp";
                 repeatTowerPanel.SetActive(true);
 
                 if (gotTier)

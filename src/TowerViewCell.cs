@@ -38,30 +38,30 @@ public class TowerViewCell : MonoBehaviour
         nameText.text = thisTower.subClass.towerName;
 
         //Determine Speed text
-        string tempSpeedText = string.Empty;
+        string speedString = string.Empty;
         // Each speed value maps to a fixed label; a value matching none of these branches leaves
         // the label empty, giving just "Speed: ".
         if (thisTower.subClass.enumSpeed == TowerSubClass.EnumSpeed.VeryFast)
         {
-            tempSpeedText = "Very Fast";
+            speedString = "Very Fast";
         }
         else if (thisTower.subClass.enumSpeed == TowerSubClass.EnumSpeed.Fast)
         {
-            tempSpeedText = "Fast";
+            speedString = "Fast";
         }
         else if (thisTower.subClass.enumSpeed == TowerSubClass.EnumSpeed.Average)
         {
-            tempSpeedText = "Average";
+            speedString = "Average";
         }
         else if (thisTower.subClass.enumSpeed == TowerSubClass.EnumSpeed.Slow)
         {
-            tempSpeedText = "Slow";
+            speedString = "Slow";
         }
         else if (thisTower.subClass.enumSpeed == TowerSubClass.EnumSpeed.VerySlow)
         {
-            tempSpeedText = "Very Slow";
+            speedString = "Very Slow";
         }
-        speedText.text = "Speed: <color=blue>" + tempSpeedText + "</color>";
+        speedText.text = "Speed: <color=blue>" + speedString + "</color>";
 
         //Setup active icon and title
         spellIcon.sprite = thisTower.subClass.activeSprite;

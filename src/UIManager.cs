@@ -1473,8 +1473,7 @@ public class UIManager : MonoBehaviour
 	public void doOfflineGold(int _seconds)
 	{
 		saveOfflineTimeAmt = _seconds;
-		int seconds = _seconds;
-		int minutes = seconds / 60;
+		int minutes = _seconds / 60;
 		int goldPerMin = 0;
 		int maxRankWave = GameManager.Instance.statHighestWave;
 
@@ -1569,14 +1568,14 @@ public class UIManager : MonoBehaviour
 		// Without the offline gold perk, minutes are capped at 240; the uncapped count still
 		// drives the missed-gold text. Six hours away is 360 minutes → 240 × 110 = 26,400 gold,
 		// with 120 × 110 = 13,200 shown as missed.
-		int minutes2 = minutes;
+		int paidMinutes = minutes;
 
 		// has iap offline gold?
 		if (!GameManager.Instance.iapOfflineGold)
 		{
 			if (minutes > 240)
 			{
-				minutes2 = 240;
+				paidMinutes = 240;
 			}
 		}
 
@@ -1586,16 +1585,16 @@ public class UIManager : MonoBehaviour
 		offGoldNoIapTimeText.text = string.Format("{0:D1}d {1:D1}h {2:D1}m", t.Days, t.Hours, t.Minutes);
 		offGoldYesIapTimeText.text = offGoldNoIapTimeText.text;
 
-		saveOfflineGoldAmt = goldPerMin * minutes2;
+		saveOfflineGoldAmt = goldPerMin * paidMinutes;
 		offGoldNoIapGoldText.text = "+" + convertNumberFormat(saveOfflineGoldAmt.ToString("0")) + " Gold";
 		offGoldYesIapGoldText.text = offGoldNoIapGoldText.text;
 
 		if (minutes > 240)
 		{
-			var min2 = minutes - 240;
-			var max2 = min2 * goldPerMin;
+			var missedMinutes = minutes - 240;
+			var missedGold = missedMinutes * goldPerMin;
 
-			offGoldNoIapDescText.text = "* Without the Offline Gold Perk, you are limited to collecting a maximum of 4 hours worth of offline progress, and are missing out on an extra <color=blue>+" + convertNumberFormat(max2.ToString("0")) + "</color> gold!";
+			offGoldNoIapDescText.text = "* Without the Offline Gold Perk, you are limited to collecting a maximum of 4 hours worth of offline progress, and are missing out on an extra <color=blue>+" + convertNumberFormat(missedGold.ToString("0")) + "</color> gold!";
 		}
 
 		else
