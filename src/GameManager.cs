@@ -1873,7 +1873,7 @@ public class GameManager : MonoBehaviour
 							UIManager.Instance.tournamentText.color = UIManager.colorWhite;
 
 							int timeDiff = 0;
-							int tmp = 0;
+							int daysToAdd = 0;
 							// Monday and Tuesday count days to Wednesday (3 minus the day), and
 							// Thursday to Saturday count days to the following Sunday (7 minus the
 							// day). Friday 18:00 gives 2 days to Sunday midnight, which is 30
@@ -1881,14 +1881,14 @@ public class GameManager : MonoBehaviour
 							// shown as 4h 0m.
 							if ((int)currTime.DayOfWeek < (int)DayOfWeek.Wednesday)
 							{
-								tmp = ((int)DayOfWeek.Wednesday - (int)currTime.DayOfWeek);
+								daysToAdd = ((int)DayOfWeek.Wednesday - (int)currTime.DayOfWeek);
 							}
 							else if ((int)currTime.DayOfWeek < 7)
 							{
-								tmp = (7 - (int)currTime.DayOfWeek);
+								daysToAdd = (7 - (int)currTime.DayOfWeek);
 							}
-							DateTime lastTime = currTime.AddDays(tmp).Date;
-							timeDiff = (int)(lastTime - currTime).TotalSeconds;
+							DateTime nextTournDate = currTime.AddDays(daysToAdd).Date;
+							timeDiff = (int)(nextTournDate - currTime).TotalSeconds;
 							var span = TimeSpan.FromSeconds(timeDiff);
 
 							//make the number look nice

@@ -2254,9 +2254,9 @@ public class UIManager : MonoBehaviour
 			int timeToWait = 0;
 			int daysToAdd = 0;
 
-			if ((int)GameManager.Instance.currTime.DayOfWeek < 3)
+			if ((int)GameManager.Instance.currTime.DayOfWeek < (int)DayOfWeek.Wednesday)
 			{
-				daysToAdd = 3 - (int)GameManager.Instance.currTime.DayOfWeek;
+				daysToAdd = (int)DayOfWeek.Wednesday - (int)GameManager.Instance.currTime.DayOfWeek;
 			}
 
 			else if ((int)GameManager.Instance.currTime.DayOfWeek < 7)
