@@ -1360,19 +1360,19 @@ public class Enemy : MonoBehaviour
             }
 
             //Spawning text.
-            Text thisText2 = null;
+            Text dmgText = null;
             for (int i = 0; i < UIManager.Instance.dmgTextPool.Count; i++)
             {
                 if (!UIManager.Instance.dmgTextPool[i].gameObject.activeSelf)    //Checking if this has any logs of being inactive.
                 {
-                    thisText2 = UIManager.Instance.dmgTextPool[i];
+                    dmgText = UIManager.Instance.dmgTextPool[i];
                     break;
                 }
             }
-            if (thisText2 != null)
+            if (dmgText != null)
             {
                 //Setting position.
-                thisText2.transform.position = new Vector3(0, 0, 0);
+                dmgText.transform.position = new Vector3(0, 0, 0);
                 //Setting color and font size.
                 if(armorHp == 0)
                 {
@@ -1381,37 +1381,37 @@ public class Enemy : MonoBehaviour
                     {
                         // The priority is crit, then skill, then plain, so a critical spell hit
                         // still shows yellow at size 28.
-                        thisText2.fontSize = 28;
-                        thisText2.color = Color.yellow;
+                        dmgText.fontSize = 28;
+                        dmgText.color = Color.yellow;
                     }
                     else if (_fromSkill)
                     {
-                        thisText2.fontSize = 24;
-                        thisText2.color = Color.cyan;
+                        dmgText.fontSize = 24;
+                        dmgText.color = Color.cyan;
                     }
                     else
                     {
                         // The shown number is the damage rounded to a whole value by
                         // ToString("0"), then passed through convertNumberFormat.
-                        thisText2.fontSize = 20;
-                        thisText2.color = Color.white;
+                        dmgText.fontSize = 20;
+                        dmgText.color = Color.white;
                     }
 
                     //Setting text (damage number).
-                    thisText2.text = "-" + UIManager.Instance.convertNumberFormat(_dmg.ToString("0"));
+                    dmgText.text = "-" + UIManager.Instance.convertNumberFormat(_dmg.ToString("0"));
                 }
                 else
                 {
                     // Armoured hits show -armor instead of a number, sized and coloured like the
                     // evaded and immune texts.
-                    thisText2.fontSize = 18;
-                    thisText2.color = UIManager.colorPuke;
-                    thisText2.text = "-armor";
+                    dmgText.fontSize = 18;
+                    dmgText.color = UIManager.colorPuke;
+                    dmgText.text = "-armor";
                 }
                 //Setting position.
-                thisText2.transform.SetParent(uiFollower, false);
+                dmgText.transform.SetParent(uiFollower, false);
                 //Setting active.
-                thisText2.gameObject.SetActive(true);
+                dmgText.gameObject.SetActive(true);
             }
 
             if(armorHp > 0)
@@ -1514,17 +1514,17 @@ public class Enemy : MonoBehaviour
                     }
                     else if(isBoss)
                     {
-                        GoldDrop newGoldDrop2 = UIManager.Instance.chestDropBig;
-                        newGoldDrop2.transform.position = transform.position;
-                        newGoldDrop2.isMiniBoss = false;
-                        newGoldDrop2.isBoss = true;
-                        newGoldDrop2.isChestMimic = false;
-                        newGoldDrop2.isEpicBoss = false;
-                        newGoldDrop2.isOrcHorde = false;
-                        newGoldDrop2.goldLustMark = goldLustMark;
-                        newGoldDrop2.shieldType = shieldType;
+                        GoldDrop newGoldDrop = UIManager.Instance.chestDropBig;
+                        newGoldDrop.transform.position = transform.position;
+                        newGoldDrop.isMiniBoss = false;
+                        newGoldDrop.isBoss = true;
+                        newGoldDrop.isChestMimic = false;
+                        newGoldDrop.isEpicBoss = false;
+                        newGoldDrop.isOrcHorde = false;
+                        newGoldDrop.goldLustMark = goldLustMark;
+                        newGoldDrop.shieldType = shieldType;
 
-                        newGoldDrop2.gameObject.SetActive(true);
+                        newGoldDrop.gameObject.SetActive(true);
 
 
                         //Skill Boss kill stats.
@@ -1545,17 +1545,17 @@ public class Enemy : MonoBehaviour
                     }
                     else if(isChestMimic)
                     {
-                        GoldDrop newGoldDrop3 = UIManager.Instance.chestDropMedium;
-                        newGoldDrop3.transform.position = transform.position;
-                        newGoldDrop3.isMiniBoss = false;
-                        newGoldDrop3.isBoss = false;
-                        newGoldDrop3.isChestMimic = true;
-                        newGoldDrop3.isEpicBoss = false;
-                        newGoldDrop3.isOrcHorde = false;
-                        newGoldDrop3.goldLustMark = goldLustMark;
-                        newGoldDrop3.shieldType = shieldType;
+                        GoldDrop newGoldDrop = UIManager.Instance.chestDropMedium;
+                        newGoldDrop.transform.position = transform.position;
+                        newGoldDrop.isMiniBoss = false;
+                        newGoldDrop.isBoss = false;
+                        newGoldDrop.isChestMimic = true;
+                        newGoldDrop.isEpicBoss = false;
+                        newGoldDrop.isOrcHorde = false;
+                        newGoldDrop.goldLustMark = goldLustMark;
+                        newGoldDrop.shieldType = shieldType;
 
-                        newGoldDrop3.gameObject.SetActive(true);
+                        newGoldDrop.gameObject.SetActive(true);
 
 
                         //Chest kill stats.
@@ -1576,17 +1576,17 @@ public class Enemy : MonoBehaviour
                     }
                     else if(isEpicBoss)
                     {
-                        GoldDrop newGoldDrop5 = UIManager.Instance.chestDropHuge;
-                        newGoldDrop5.transform.position = transform.position;
-                        newGoldDrop5.isMiniBoss = false;
-                        newGoldDrop5.isBoss = false;
-                        newGoldDrop5.isChestMimic = false;
-                        newGoldDrop5.isEpicBoss = true;
-                        newGoldDrop5.isOrcHorde = false;
-                        newGoldDrop5.goldLustMark = goldLustMark;
-                        newGoldDrop5.shieldType = shieldType;
+                        GoldDrop newGoldDrop = UIManager.Instance.chestDropHuge;
+                        newGoldDrop.transform.position = transform.position;
+                        newGoldDrop.isMiniBoss = false;
+                        newGoldDrop.isBoss = false;
+                        newGoldDrop.isChestMimic = false;
+                        newGoldDrop.isEpicBoss = true;
+                        newGoldDrop.isOrcHorde = false;
+                        newGoldDrop.goldLustMark = goldLustMark;
+                        newGoldDrop.shieldType = shieldType;
 
-                        newGoldDrop5.gameObject.SetActive(true);
+                        newGoldDrop.gameObject.SetActive(true);
 
 
                         //Chest kill stats.
