@@ -33,7 +33,6 @@ public class TournRewardsPanel : MonoBehaviour
         int[] cards = { commonNum, uncommonNum, rareNum, ultraNum, legendaryNum };
         List<Tower>[] heroes = { TowerManager.Instance.commonTowers, TowerManager.Instance.uncommonTowers, TowerManager.Instance.rareTowers, TowerManager.Instance.ultrarareTowers, TowerManager.Instance.legendaryTowers };
         TowerLoadingNewPanel reveal = TowerManager.Instance.newUnlockedLoadingMenu.GetComponent<TowerLoadingNewPanel>();
-        GameManager game = GameManager.Instance;
         for (int r = 1; r <= cards.Length; r++)
         {
             for (int i = 0; i < cards[r - 1]; i++)
@@ -48,8 +47,7 @@ public class TournRewardsPanel : MonoBehaviour
                     hero.isUnlocked = true;
                     continue;
                 }
-                // The same experience TowerLoadingNewPanel shows for a repeat card.
-                hero.currTierAmt += 5 + game.auraLvl10 + game.cardTierExp1 + game.cardTierExp2 + game.cardTierExp3 + game.cardTierExp4 + game.cardTierExp5;
+                hero.currTierAmt += reveal.repeatCardExp();
                 if (hero.currTierAmt >= hero.nextTierAmt)
                 {
                     int step = hero.nextTierAmt - hero.lastTierAmt;
@@ -62,7 +60,7 @@ public class TournRewardsPanel : MonoBehaviour
         }
 
         reveal.gameObject.SetActive(true);
-        game.tournClaimedReward = true;
+        GameManager.Instance.tournClaimedReward = true;
         gameObject.SetActive(false);
         DataManager.Instance.saveData(false);
     }

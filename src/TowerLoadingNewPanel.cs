@@ -173,15 +173,8 @@ public class TowerLoadingNewPanel : MonoBehaviour
 
             if (alreadyUnlocked)
             {
-                // The experience shown is 5 plus the GameManager bonuses, so auraLvl10 = 2 with
-                // the other values at 0 shows "+7 exp"; here it is only displayed.
-                int gainedExp = 5;
-                gainedExp += GameManager.Instance.auraLvl10;
-                gainedExp += GameManager.Instance.cardTierExp1;
-                gainedExp += GameManager.Instance.cardTierExp2;
-                gainedExp += GameManager.Instance.cardTierExp3;
-                gainedExp += GameManager.Instance.cardTierExp4;
-                gainedExp += GameManager.Instance.cardTierExp5;
+                // Shown only; TournRewardsPanel.clickedCollect pays it when it draws the card.
+                int gainedExp = repeatCardExp();
 
                 tierText.text = "Tier " + thisTower.tierLevel;
                 expText.text = "+" + gainedExp + " exp";
@@ -202,6 +195,22 @@ public class TowerLoadingNewPanel : MonoBehaviour
             else
                 newTowerPanel.SetActive(true);
         }
+    }
+
+    /// <summary>
+    /// The tier experience a repeat card gives: 5 plus the GameManager bonuses, so auraLvl10 = 2
+    /// with the other values at 0 gives 7.
+    /// </summary>
+    public int repeatCardExp()
+    {
+        int gainedExp = 5;
+        gainedExp += GameManager.Instance.auraLvl10;
+        gainedExp += GameManager.Instance.cardTierExp1;
+        gainedExp += GameManager.Instance.cardTierExp2;
+        gainedExp += GameManager.Instance.cardTierExp3;
+        gainedExp += GameManager.Instance.cardTierExp4;
+        gainedExp += GameManager.Instance.cardTierExp5;
+        return gainedExp;
     }
 
     public void clickedContinue()
